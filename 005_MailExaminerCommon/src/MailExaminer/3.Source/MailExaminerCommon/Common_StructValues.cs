@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace TORTEZA.MailExaminerCommon
+{
+    #region class Common_Message
+
+    public class Common_Message
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetEnumDescription(Enum value)
+        {
+            FieldInfo fi = value.GetType().GetField(value.ToString());
+            DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            if (attributes != null && attributes.Length > 0)
+                return attributes[0].Description;
+            else
+                return value.ToString();
+        }
+    }
+
+    #endregion class Common_Message
+}

@@ -1,0 +1,8 @@
+[assembly: System.Reflection.AssemblyCompany("TORTEZA-Soft")]
+[assembly: System.Reflection.AssemblyCopyright("TORTEZA-Soft  © 2013")]
+[assembly: System.Reflection.AssemblyVersion("1.0.0.0")]
+[assembly: System.Reflection.AssemblyTitle("Office365 Exchange Writer")]
+[assembly: System.Reflection.AssemblyDescription("Provides ability to export to Office365 Exchange message store.")]
+[assembly: System.Reflection.AssemblyProduct("EDT")]
+[assembly: System.Reflection.AssemblyInformationalVersion("6.3.0.0")]
+[assembly: System.Reflection.AssemblyFileVersion("6.3.0.0")]

@@ -1,0 +1,69 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Office365Backup.Common;
+using Office365Backup.View;
+
+namespace Office365Backup
+{
+	internal static class Program
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[STAThread]
+		private static void Main(string[] args)
+		{
+			if (args.Length == 2)
+			{
+				string firstArgument = args[0];
+				string secondArgument = args[1];
+				if (CheckIfAppRunning())
+				{
+					AnotherInstance anotherInstance = new AnotherInstance();
+					anotherInstance.ShowAnotherInstance();
+				}
+				else
+				{
+					Application.EnableVisualStyles();
+					Application.SetCompatibleTextRenderingDefault(false);
+					Application.Run(new SysMainForm(firstArgument, secondArgument));
+				}
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static bool CheckIfAppRunning()
+		{
+			bool isRunning = false;
+			try
+			{
+				string processName = Process.GetCurrentProcess().ProcessName;
+				MessageConst.m_ExceptionLogger.LogError(processName, " ", " ");
+				Process[] processes = Process.GetProcessesByName(processName);
+				if (processes.Length > 1)
+				{
+					isRunning = true;
+				}
+			}
+			catch (Exception)
+			{
+			}
+			return isRunning;
+		}
+
+		internal class AnotherInstance
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal void ShowAnotherInstance()
+			{
+				try
+				{
+					MessageClass.ShowAlert(MessageClass.CompanyName + " " + MessageClass.ProductName, "Another instance of application is already running.", MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
+				}
+				catch (Exception exception)
+				{
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace TORTEZA.SysMessagingItems
+{
+	/// <summary>
+	/// Mailbox.
+	/// </summary>
+	[Serializable()]
+	public class Mailbox
+	{
+		/// <summary>
+		/// Name of the mailbox.
+		/// </summary>
+		public string m_strMailboxName;
+
+		/// <summary>
+		/// Mailbox id.
+		/// </summary>
+		public MailboxID m_objMailboxID;
+
+		public bool m_isPublicStore;
+
+		public Mailbox()
+		{
+			m_strMailboxName = string.Empty;
+		}
+
+        public Mailbox(MailboxID p_objMailboxID, string p_strMailboxName)
+        {
+            m_objMailboxID = p_objMailboxID;
+            m_strMailboxName = p_strMailboxName;
+        }
+	}
+}
