@@ -33,7 +33,11 @@ namespace TORTEZA.Writer
         DOCUMENT = 10,
         CHAT=11,
         CALL=12,
-        SMS=13
+        SMS=13,
+        // names the writers and the writing manager use (synonyms share a value)
+        Appointment = APPOINTMENT, Contact = CONTACT, Journal = JOURNAL,
+        EMAIL = NOTE, Mail = NOTE, Note = STICKYNOTE, Task = TASK, Tasks = TASK,
+        DistList = DISTRIBUTIONLIST, DistributionList = DISTRIBUTIONLIST, Folder = 14
     }
 
     public class ItemInfo

@@ -323,7 +323,7 @@ namespace TORTEZA.SysMessagingItems
 
                     objMsgFolder = FolderID.GetFolderObject(strFolderID);
 
-                    switch (objMsgFolder.m_FolderType)
+                    switch ((FolderType)objMsgFolder.m_FolderType)
                     {
                         case FolderType.NOTE:
                             objAMID.m_objItemID = MailID.GetMailIDObject(strMailID);
