@@ -17,6 +17,7 @@ using TORTEZA.SysMessagingItems;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.Reader.Reader2.ICloudReader;
+using Logger;
 
 namespace TORTEZA.Office365Reader
 {
@@ -178,6 +179,7 @@ namespace TORTEZA.Office365Reader
             m_IsDemo = p_objCreateInstanceParams.m_IsDemoVersion;
 
             m_GUID = Guid.NewGuid();
+            CommonFlags.IsStop = false;
 
             if (m_ObjOffice365Engine == null)
                 m_ObjOffice365Engine = new Office365Engine();
@@ -202,6 +204,8 @@ namespace TORTEZA.Office365Reader
 
             if (m_ObjOffice365Engine == null)
                 m_ObjOffice365Engine = new Office365Engine();
+            m_UserList = new Dictionary<string, MailBoxrEntry>();
+            m_ItemIdList_To_Resume = new Dictionary<string, List<string>>();
 
             if (!String.IsNullOrEmpty(p_oParams.m_strDeSerialiseFilePath))
             {
@@ -417,7 +421,7 @@ namespace TORTEZA.Office365Reader
         {
             FolderView objFolderView = null;
             Microsoft.Exchange.WebServices.Data.Folder p_objfold = null;
-            FindFoldersResults FoldersResultsCollection = null;
+            List<Microsoft.Exchange.WebServices.Data.Folder> FoldersResultsCollection = null;
             ItemView objFetchItemView = null;
             string strFullFolderPath = null;
             string strParentFolderId = null;
@@ -445,7 +449,7 @@ namespace TORTEZA.Office365Reader
                 int folderOffset = 0;
                 bool FoldermoreMailsAvailable = true;
                 p_objfold = p_objFolder;
-                FoldersResultsCollection = null;
+                FoldersResultsCollection = new List<Microsoft.Exchange.WebServices.Data.Folder>();
 
                 #region  get Folder list
 
@@ -459,12 +463,12 @@ namespace TORTEZA.Office365Reader
                         {
                             FoldersResultsCollectionFinal = p_objfold.FindFolders(objFolderView);
                             if (FoldersResultsCollectionFinal != null)
-                                FoldersResultsCollection = FoldersResultsCollectionFinal;
+                                FoldersResultsCollection.AddRange(FoldersResultsCollectionFinal);
 
                             FoldermoreMailsAvailable = FoldersResultsCollectionFinal.MoreAvailable;
 
                             if (FoldermoreMailsAvailable)
-                                objFolderView.Offset += TotalFolderToLastFolders;
+                                folderOffset += TotalFolderToLastFolders;
 
                         }
 
@@ -519,7 +523,7 @@ namespace TORTEZA.Office365Reader
 
                         #region extract FolderDetails
                         FolderID SysMsgFolderID = null;
-                        objFetchItemView = new ItemView(MAILS_TO_FETCH + 1, mailReadingOffset);
+                        objFetchItemView = new ItemView(MAILS_TO_FETCH, mailReadingOffset);
                         if (objfold != null)
                         {
                             if (m_UserList[m_objMailbox.m_strMailboxName].FolderList.ContainsKey(objfold.Id.ToString()))
@@ -558,7 +562,7 @@ namespace TORTEZA.Office365Reader
 
                                     if (SysMsgFolderID != null && !String.IsNullOrEmpty(strParentFolderId) && !String.IsNullOrEmpty(strFolderName))
                                     {
-                                        TORTEZA.SysMessagingItems.Folder SysMsgFolder = new TORTEZA.SysMessagingItems.Folder(SysMsgFolderID, m_AdminUser, strParentFolderId, strFolderName);
+                                        TORTEZA.SysMessagingItems.Folder SysMsgFolder = new TORTEZA.SysMessagingItems.Folder(SysMsgFolderID, m_objMailbox.m_strMailboxName, strParentFolderId, strFolderName);
                                         SysMsgFolder.m_folderPath = strFullFolderPath.TrimEnd('\\');
 
                                         SetFolderType(ref SysMsgFolder, objfold);
@@ -771,6 +775,8 @@ namespace TORTEZA.Office365Reader
                                     }
                                     catch (ServiceRequestException)
                                     {
+                                        m_ConnectionError = true;
+                                        break;
                                     }
                                     catch (Exception ee)
                                     {
@@ -1179,6 +1185,7 @@ namespace TORTEZA.Office365Reader
                 switch (objfold.FolderClass)
                 {
                     case "IPF.NOTE":
+                    case "IPF.Note":
                         objSysMSgFolder.m_FolderType = FolderType.ITEM;
                         break;
                     case "IPF.Appointment":
@@ -1206,7 +1213,10 @@ namespace TORTEZA.Office365Reader
                         objSysMSgFolder.m_FolderType = FolderType.JOURNAL;
                         break;
                     case "IPF.StickyNote":
-                        objSysMSgFolder.m_FolderType = FolderType.NOTE;
+                        objSysMSgFolder.m_FolderType = FolderType.STICKYNOTE;
+                        break;
+                    case "IPF.Task":
+                        objSysMSgFolder.m_FolderType = FolderType.TASK;
                         break;
                     case "IPF.Appointment.Birthday":
                         objSysMSgFolder.m_FolderType = FolderType.APPOINTMENT;
@@ -1320,6 +1330,7 @@ namespace TORTEZA.Office365Reader
                            {
                                ExceptionLogger.logError("XXXXXXXXXXX Demo Version EMail Completed. XXXXXXXXXXX");
                                state.Break();
+                               return;
                            }
                            #region
                            if (f_TmpCounter >= 500)
@@ -1334,19 +1345,20 @@ namespace TORTEZA.Office365Reader
                            #endregion
 
 
-                           Interlocked.Increment(ref m_intThreadCounter);
-
                            if (!CheckInternetConnection())
                            {
                                LastErrorCode = ErrorCode_Messages.ERROR_NET_CONNECTION_AWAILABLE;
                                m_isNetConnection_notavailable = true;
                                state.Stop();
+                               return;
                            }
 
                            if (CommonFlags.IsStop)
                            {
                                state.Stop();
+                               return;
                            }
+                           Interlocked.Increment(ref m_intThreadCounter);
 
                            using (TheradData objThreadData = new TheradData())
                            {
@@ -1506,7 +1518,7 @@ namespace TORTEZA.Office365Reader
                     eventContactFound((ContactItem)P_ContactItem);
 
             }
-            m_ContactCount++;
+            Interlocked.Increment(ref m_ContactCount);
         }
         #region Create Calendar
 
@@ -1570,7 +1582,7 @@ namespace TORTEZA.Office365Reader
                 AppointmentObj = Appointment;
                 if (eveCalendarEntry != null)
                     eveCalendarEntry(AppointmentObj, Appointment.Subject, m_UserName);
-                m_CalCount++;
+                Interlocked.Increment(ref m_CalCount);
             }
             catch (Exception ex)
             {
@@ -1661,7 +1673,7 @@ namespace TORTEZA.Office365Reader
                 objMessge.Clone((object)p_obj);
                 if (eGetMail != null)
                     eGetMail(objMessge);
-                m_MailCount++;
+                Interlocked.Increment(ref m_MailCount);
             }
             catch (Exception ex)
             {
@@ -1688,7 +1700,7 @@ namespace TORTEZA.Office365Reader
             {
                 if (m_Attachmnets != null)
                 {
-                    m_Attachmnets.Add(p_AttacmentID, p_AttachmentEntry);
+                    lock (ObjLock) m_Attachmnets.Add(p_AttacmentID, p_AttachmentEntry);
                 }
             }
             catch (Exception ex)
@@ -1713,7 +1725,7 @@ namespace TORTEZA.Office365Reader
             try
             {
                 if (status)
-                    m_CompletedList.Add(strEmailMSGID.ToString()); // Keep track the item id in case of resume or suspend.
+                    lock (ObjLock) m_CompletedList.Add(strEmailMSGID.ToString()); // Keep track the item id in case of resume or suspend.
                 else // means error occured.
                 {
                     if (m_ConnectionError)
@@ -1846,8 +1858,8 @@ namespace TORTEZA.Office365Reader
 
                                 if (objFolderid != null && !String.IsNullOrEmpty(strParentFolderId) && !String.IsNullOrEmpty(strFolderName))
                                 {
-                                    TORTEZA.SysMessagingItems.Folder objClsFolder = new TORTEZA.SysMessagingItems.Folder(objFolderid, m_AdminUser, strParentFolderId, strFolderName);
-                                    objClsFolder.m_folderPath = strFolderFolderPath;
+                                    TORTEZA.SysMessagingItems.Folder objClsFolder = new TORTEZA.SysMessagingItems.Folder(objFolderid, m_objMailbox.m_strMailboxName, strParentFolderId, strFolderName);
+                                    objClsFolder.m_folderPath = strFolderFolderPath.TrimEnd('\\');
 
                                     objFolderEntry = new FolderEntry();
                                     objFolderEntry.Folder_id = Folder.Id.ToString();
@@ -2368,6 +2380,7 @@ namespace TORTEZA.Office365Reader
                                 m_MailCount = 0;
                                 m_CalCount = 0;
                                 m_ContactCount = 0;
+                                m_Foldercount = m_FolderCompltedCNT = 0;
                                 ReadUserMailboxData(IterateO365User);
 
                                 if (!CommonFlags.IsStop)
@@ -2400,7 +2413,7 @@ namespace TORTEZA.Office365Reader
             try
             {
                 // Resolve a well known host
-                System.Net.IPHostEntry host = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.IPHostEntry host = System.Net.Dns.GetHostEntry(ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");
                 return true;
             }
             catch (Exception)
@@ -2562,9 +2575,9 @@ namespace TORTEZA.Office365Reader
             {
                 if (!CommonFlags.IsStop)
                 {
+                    StopingEvent = new ManualResetEvent(false);
                     CommonFlags.IsStop = true;
                     ExceptionLogger.logError("----StopProcess Log 1");
-                    StopingEvent = new ManualResetEvent(false);
                     ExceptionLogger.logError("----StopProcess Log 2");
                     StopingEvent.WaitOne();
                     ExceptionLogger.logError("----StopProcess Log 3");
@@ -2575,6 +2588,44 @@ namespace TORTEZA.Office365Reader
                 ExceptionLogger.logError("----StopProcess () :: ", ex);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Reads the items of one folder already reported by Scan (the model id of its folder), raising the item events.
+        /// </summary>
+        /// <param name="p_objGetParams">Optional mail date filter (ObjectFilter.bIsEmailFilter).</param>
+        /// <param name="p_objFolderID">The folder's model id.</param>
+        /// <returns>true when the folder was read.</returns>
+        public bool GetFolderItems(GetParams p_objGetParams, FolderID p_objFolderID)
+        {
+            try
+            {
+                FolderEntry l_objEntry = m_UserList[m_objMailbox.m_strMailboxName].FolderList.Values.FirstOrDefault(f => f.Folder_ID.m_strFolderID == p_objFolderID.m_strFolderID);
+                if (l_objEntry == null || m_objExchangeService == null)
+                    return false;
+                Microsoft.Exchange.WebServices.Data.Folder l_objFolder = Microsoft.Exchange.WebServices.Data.Folder.Bind(m_objExchangeService, new FolderId(l_objEntry.Folder_id));
+                SearchFilter.SearchFilterCollection l_objFilter = new SearchFilter.SearchFilterCollection(LogicalOperator.And);
+                if (p_objGetParams != null && p_objGetParams.ObjectFilter != null && p_objGetParams.ObjectFilter.bIsEmailFilter)
+                {
+                    l_objFilter.Add(new SearchFilter.IsGreaterThanOrEqualTo(Microsoft.Exchange.WebServices.Data.ItemSchema.DateTimeReceived, p_objGetParams.ObjectFilter.ObjDateMailFrom));
+                    l_objFilter.Add(new SearchFilter.IsLessThanOrEqualTo(Microsoft.Exchange.WebServices.Data.ItemSchema.DateTimeReceived, p_objGetParams.ObjectFilter.ObjDateMailTo));
+                }
+                if (m_CompletedList == null) m_CompletedList = new List<string>();
+                ItemView l_objView = new ItemView(200, 0);
+                FindItemsResults<Item> l_objResults;
+                do
+                {
+                    l_objResults = l_objFolder.FindItems(l_objFilter, l_objView);
+                    ExecuteItemList(l_objFolder, l_objEntry.FolderPath, l_objResults.Items.ToList(), l_objEntry.Folder_ID);
+                    l_objView.Offset += l_objView.PageSize;
+                } while (l_objResults.MoreAvailable && !CommonFlags.IsStop && !m_ConnectionError);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.logError("Class-> " + m_ClassName + "-> GetFolderItems() :: ", ex);
+                return false;
+            }
         }
 
         Guid Reader.IReader.m_ReaderGuid
