@@ -77,13 +77,13 @@ namespace PSTWriter
             {
                 if (null != rdofolder)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)rdofolder);
+                    Marshal.ReleaseComObject((object)rdofolder);
                     rdofolder = null;
                 }
 
                 if (null != objRDODist)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDODist);
+                    Marshal.ReleaseComObject((object)objRDODist);
                     objRDODist = null;
                 }
                 distItem = null;
@@ -546,33 +546,33 @@ namespace PSTWriter
                         System.IO.File.Delete(path_to_attachment);
 
                 if (null != objRDOEmailItem)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOEmailItem);
+                    Marshal.ReleaseComObject((object)objRDOEmailItem);
                 objRDOEmailItem = null;
                 if (null != objRDOContact)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOContact);
+                    Marshal.ReleaseComObject((object)objRDOContact);
                 objRDOContact = null;
                 if (null != objRDOAppointment)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOAppointment);
+                    Marshal.ReleaseComObject((object)objRDOAppointment);
                 objRDOAppointment = null;
                 if (null != objRDONote)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDONote);
+                    Marshal.ReleaseComObject((object)objRDONote);
                 objRDONote = null;
                 if (null != objRDOTask)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOTask);
+                    Marshal.ReleaseComObject((object)objRDOTask);
                 objRDOTask = null;
                 if (null != objRDOJournal)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOJournal);
+                    Marshal.ReleaseComObject((object)objRDOJournal);
                 objRDOJournal = null;
                 if (null != objRDODist)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDODist);
+                    Marshal.ReleaseComObject((object)objRDODist);
                 objRDODist = null;
 
                 if (null != objRDOItems)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)objRDOItems);
+                    Marshal.ReleaseComObject((object)objRDOItems);
                 objRDOItems = null;
 
                 if (null != ra)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject((object)ra);
+                    Marshal.ReleaseComObject((object)ra);
                 ra = null;
 
                 objRDOFolder = null;

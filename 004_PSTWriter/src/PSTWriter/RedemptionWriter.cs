@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 using Redemption;
 using TORTEZA;
-using TORTEZA.SysMessagingMessage;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Logger;
 
@@ -109,7 +108,7 @@ namespace PSTWriter
                         objRdoAppointmentItem.ReminderSoundFile = (objAppointmentItem.ReminderSoundFile);
                         if ((objAppointmentItem.ReminderTime != DateTime.MinValue) &&
                        (objAppointmentItem.ReminderTime != DateTime.MaxValue))
-                            objRdoAppointmentItem.ReminderMinutesBeforeStart = (objAppointmentItem.ReminderMinutesBeforeStart);
+                            objRdoAppointmentItem.ReminderTime = (objAppointmentItem.ReminderTime);
                     }
                     if ((objAppointmentItem.ReplyTime != DateTime.MinValue) &&
                       (objAppointmentItem.ReplyTime != DateTime.MaxValue))
@@ -144,7 +143,7 @@ namespace PSTWriter
                     if ((objAppointmentItem.End != DateTime.MinValue) &&
                   (objAppointmentItem.End != DateTime.MaxValue))
                         objRdoAppointmentItem.End = (objAppointmentItem.End);
-                    objRdoAppointmentItem.Duration = (objRdoAppointmentItem.Duration);
+                    objRdoAppointmentItem.Duration = (objAppointmentItem.Duration);
                     objRdoAppointmentItem.AllDayEvent = (objAppointmentItem.AllDayEvent);
                     objRdoAppointmentItem.Subject = (objAppointmentItem.Subject);
                     objRdoAppointmentItem.To = (objAppointmentItem.To);

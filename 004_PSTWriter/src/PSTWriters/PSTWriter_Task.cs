@@ -54,7 +54,7 @@ namespace PSTWriter
 							//To handle embedded attachment seperatly
 							if (attach.IsEmbeded && null != attach.EmbeddedMessage)
 							{
-								string szAssembly = "torteza.sysmessagingitems.task";
+								string szAssembly = "torteza.sysmessagingitems.taskitem";
 								object objDest = rdoTaskObj;
 								MapToRDOEmbeddedAttachmentObject(szAssembly, ref objDest, ref objAtt, attach);
 								continue;
@@ -87,10 +87,10 @@ namespace PSTWriter
 						finally
 						{
 							if (null != objAtt)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(objAtt);
+								Marshal.ReleaseComObject(objAtt);
 
 							if (null != objAtts)
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(objAtts);
+								Marshal.ReleaseComObject(objAtts);
 
 							objAtts = null;
 							objAtt = null;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Collections;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using IWriter;
 using TORTEZA.SysMessagingItems;
 using Logger;
 using Redemption;
@@ -73,7 +72,7 @@ namespace PSTWriter
                         (objSourceNoteItem.CreationTime != DateTime.MinValue) &&
                         (objSourceNoteItem.CreationTime != DateTime.MaxValue)
                         )
-                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime.Subtract(ts);
+                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime;
                     }
                     catch { }
                     if (
@@ -90,7 +89,7 @@ namespace PSTWriter
                         )
                         objTargetRDONoteItem.FlagDueBy = objSourceNoteItem.FlagDueBy;
                     objTargetRDONoteItem.FlagIcon = objSourceNoteItem.FlagIcon;
-                    objSourceNoteItem.FlagRequest = objSourceNoteItem.FlagRequest;
+                    objTargetRDONoteItem.FlagRequest = objSourceNoteItem.FlagRequest;
                     objTargetRDONoteItem.FlagStatus = objSourceNoteItem.FlagStatus;
                     objTargetRDONoteItem.Height = objSourceNoteItem.Height;
                     objTargetRDONoteItem.HidePaperClip = objSourceNoteItem.HidePaperClip;
@@ -338,7 +337,7 @@ namespace PSTWriter
                         )
                         newJournalItem.FlagDueBy = oldJournalItem.FlagDueBy;
                     newJournalItem.FlagIcon = oldJournalItem.FlagIcon;
-                    oldJournalItem.FlagRequest = oldJournalItem.FlagRequest;
+                    newJournalItem.FlagRequest = oldJournalItem.FlagRequest;
                     newJournalItem.FlagStatus = oldJournalItem.FlagStatus;
                     newJournalItem.HidePaperClip = oldJournalItem.HidePaperClip;
                     if (!string.IsNullOrEmpty(oldJournalItem.HTMLBody))

@@ -10,9 +10,8 @@ using TORTEZA.PSTWriter;
 using Redemption;
 using Logger;
 using TORTEZA.Writer;
-using ListItem = TORTEZA.SysMessagingItems.ListItem;
 using System.Windows.Forms;
-using RecipientItem = TORTEZA.SysMessagingItems.RecipientItem;
+using SysWriterCommon = TORTEZA.Writer.SysWriterCommon;
 using Attachment = TORTEZA.SysMessagingItems.Attachment;
 using CreateParams = TORTEZA.Writer.CreateParams;
 
@@ -55,9 +54,9 @@ namespace PSTWriter
             public RedemptionWriter(SysWriterCommon.Mode p_PSTFileMode, string p_filePath, long p_PSTMaxFileSize)
             {
 
-                CreatePST(p_filePath, p_PSTFileMode);
                 m_pstFileName = p_filePath;
                 m_originalPSTFileName = p_filePath;
+                CreatePST(p_filePath, p_PSTFileMode);
                 m_PSTMaxFileSize = p_PSTMaxFileSize;
                 m_guid = Guid.NewGuid();
 
@@ -80,11 +79,12 @@ namespace PSTWriter
                 try
                 {
                     int n = p_fileName.LastIndexOf('\\');
-                    string FolderPath = p_fileName.Substring(0, n);
-                    string FileName = p_fileName.Substring(n, p_fileName.Length - n);
+                    string FolderPath = Path.GetDirectoryName(p_fileName);
+                    string FileName = Path.GetFileName(p_fileName);
 
                     p_fileName = RemoveInvalidCharsForPST(FileName);
-                    p_fileName = FolderPath + "\\" + p_fileName;
+                    p_fileName = Path.Combine(FolderPath, p_fileName);
+                    m_pstFileName = m_originalPSTFileName = p_fileName;
 
                     if (p_pstFileMode == SysWriterCommon.Mode.APPEND)
                     {
@@ -126,9 +126,10 @@ namespace PSTWriter
                                 strFileName = Path.GetDirectoryName(p_fileName);
                                 strFileName = strFileName + Path.DirectorySeparatorChar + tempFileName;
                             }
+                            m_pstFileName = m_originalPSTFileName = strFileName;
                             if (null != m_RDOSessionForDest)
                             {
-                                string szDisplayName = strFileName.Substring(strFileName.LastIndexOf('\\') + 1);
+                                string szDisplayName = Path.GetFileName(strFileName);
                                 if (szDisplayName.EndsWith(".pst"))
                                     szDisplayName = szDisplayName.Remove(szDisplayName.IndexOf(".pst"), 4);
 
@@ -276,7 +277,7 @@ namespace PSTWriter
                                     " Exception At Split:" + exception);
                     }
 
-                    if ((finfo.Length + Size) >= m_PSTMaxFileSize)
+                    if ((finfo.Length + Size) >= m_PSTMaxFileSize * 1024 * 1024 * 1024)
                     {
                         try
                         {

@@ -6,7 +6,6 @@ using System.IO;
 
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
-using IWriter;
 using TORTEZA.SysMessagingItems;
 using SysMessagingItems = TORTEZA.SysMessagingItems;
 using System.Diagnostics;
@@ -18,8 +17,6 @@ namespace PSTWriter
     public partial class RedemptionWriter : PSTWriter
     {
         #region Private Data Member
-        public static Logger.ExceptionLogger m_objLogFile;
-        string m_strTempFolderPath;
 
         #endregion
 

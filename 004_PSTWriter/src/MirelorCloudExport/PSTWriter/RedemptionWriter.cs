@@ -75,18 +75,18 @@ namespace PSTWriter
                                 }
                                 if (noteMD5 == userProperty.Value.ToString())
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(userProperty);
+                                    Marshal.ReleaseComObject(userProperty);
                                     isDuplicateExist = true;
                                     break;
                                 }
 
                                 if (null != userProperty)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(userProperty);
+                                    Marshal.ReleaseComObject(userProperty);
                                     oUserProperties = null;
                                 }
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(oRestrictedItems);
+                            Marshal.ReleaseComObject(oRestrictedItems);
                         }
 
                         if (isDuplicateExist)
@@ -292,7 +292,7 @@ namespace PSTWriter
 
                                                             RDOMail oMail1 = null;
 
-                                                            oMail1 = (RDOMail)oDestFolder.Items.Add(rdoDefaultFolders.olFolderInbox);
+                                                            oMail1 = (RDOMail)oDestFolder.Items.Add(rdoItemType.olMailItem);
 
                                                             oMail1.Import(attachment_Msg_file_name, PSTFormatsType.olRFC822_Redemption);
 
@@ -405,49 +405,49 @@ namespace PSTWriter
             {
                 if (null != oNoteMail)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oNoteMail);
+                    Marshal.ReleaseComObject(oNoteMail);
                     oNoteMail = null;
                 }
 
                 if (null != oRestrictedItems)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oRestrictedItems);
+                    Marshal.ReleaseComObject(oRestrictedItems);
                     oRestrictedItems = null;
                 }
 
                 if (null != oItems)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oItems);
+                    Marshal.ReleaseComObject(oItems);
                     oItems = null;
                 }
 
                 if (null != oNote)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oNote);
+                    Marshal.ReleaseComObject(oNote);
                     oNote = null;
                 }
 
                 if (null != createdMail)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(createdMail);
+                    Marshal.ReleaseComObject(createdMail);
                     createdMail = null;
                 }
 
                 if (null != up)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(up);
+                    Marshal.ReleaseComObject(up);
                     up = null;
                 }
 
                 if (null != ae)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(ae);
+                    Marshal.ReleaseComObject(ae);
                     ae = null;
                 }
 
                 if (null != oUserProperties)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oUserProperties);
+                    Marshal.ReleaseComObject(oUserProperties);
                     oUserProperties = null;
                 }
             }
@@ -827,10 +827,10 @@ namespace PSTWriter
             {
                 m_RDOPstStoreDest.Save();
                 m_RDOSessionForDest.Logoff();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_RDOPstStoreDest);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_RDOSessionForDest);
+                Marshal.ReleaseComObject(m_RDOPstStoreDest);
+                Marshal.ReleaseComObject(m_RDOSessionForDest);
                 if (null != m_RDOFolderDest)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_RDOFolderDest);
+                    Marshal.ReleaseComObject(m_RDOFolderDest);
 
                 m_RDOPstStoreDest = null;
                 m_RDOSessionForDest = null;

@@ -43,7 +43,7 @@ namespace PSTWriter
                             }
                             if (entry.IsEmbeded && entry.EmbeddedMessage != null)
                             {
-                                string strMessageClass = "torteza.sysmessagingitems.journal";
+                                string strMessageClass = "torteza.sysmessagingitems.journalitem";
                                 object objDObjParent = rdoJrnlObj;
                                 MapToRDOEmbeddedAttachmentObject(strMessageClass, ref objDObjParent, ref objDObj, entry);
                                 continue;
@@ -81,9 +81,9 @@ namespace PSTWriter
                         finally
                         {
                             if (!(null == objDObj))
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(objDObj);
+                                Marshal.ReleaseComObject(objDObj);
                             if (!(null == attachmens))
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(attachmens);
+                                Marshal.ReleaseComObject(attachmens);
                             attachmens = null;
                             objDObj = null;
                             if (!string.IsNullOrEmpty(strPath) && File.Exists(strPath)) File.Delete(strPath);
@@ -260,12 +260,12 @@ namespace PSTWriter
                             {
                                 if (!(null == objDObj))
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objDObj);
+                                    Marshal.ReleaseComObject(objDObj);
                                     objDObj = null;
                                 }
                                 if (!(null == attachmens))
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(attachmens);
+                                    Marshal.ReleaseComObject(attachmens);
                                     attachmens = null;
                                 }
                                 if (!string.IsNullOrEmpty(strPath) && File.Exists(strPath)) File.Delete(strPath);

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using TORTEZA.SysMessagingItems;
 using System.Runtime.CompilerServices;
-using IWriter;
-using SysWriterCommon;
 using System.Collections.Generic;
 
 namespace PSTWriter
@@ -266,9 +264,9 @@ namespace PSTWriter
                     f_objRDOContact.ReceivedTime = f_contactItem.ReceivedTime;
                 f_objRDOContact.RecipientReassignmentProhibited = f_contactItem.RecipientReassignmentProhibited;
 
+                f_objRDOContact.ReferredBy = f_contactItem.ReferredBy;
                 if (f_contactItem.ReminderSet)
                 {
-                    f_objRDOContact.ReferredBy = f_contactItem.ReferredBy;
                     f_objRDOContact.ReminderOverrideDefault = f_contactItem.ReminderOverrideDefault;
                     f_objRDOContact.ReminderPlaySound = f_contactItem.ReminderPlaySound;
                     f_objRDOContact.ReminderSet = f_contactItem.ReminderSet;

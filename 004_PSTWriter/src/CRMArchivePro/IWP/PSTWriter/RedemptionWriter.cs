@@ -7,7 +7,7 @@ namespace PSTWriter
     using TORTEZA.SysMessagingItems;
     using Redemption;
 
-    public class RedemptionWriter : PSTWriter
+    public partial class RedemptionWriter : PSTWriter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ContactItemToRDOCont(ContactItem p_ContactItemObj, ref RDOContactItem rdoContObj)
