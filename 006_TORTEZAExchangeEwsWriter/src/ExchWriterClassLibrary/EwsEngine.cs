@@ -483,6 +483,7 @@ namespace TORTEZA.ExchangeEwsWriter
                     }
                 }
                 if (f_sysContactItem.FlagDueBy > DateTime.MinValue) emailFlag.DueDate = f_sysContactItem.FlagDueBy;
+                objEwsContact.Flag = emailFlag;
 
                 #endregion "Contact item"
             }

@@ -26,7 +26,7 @@ namespace TORTEZA.ExchangeEwsWriter
         static int m_Index;
         static bool m_repeatAppintment;
 
-        public static Logger.ExceptionLogger m_objLogFile;
+        public static Logger.ExceptionLogger m_objLogFile = new Logger.ExceptionLogger("");
         string pattern = "";
         string replacement = " ";
         internal int m_RetryCount=1;
@@ -35,7 +35,7 @@ namespace TORTEZA.ExchangeEwsWriter
         internal FolderId m_saveMailInFolder = null;
         private NetworkCredential m_networkCredentials;
         private IList<Independentsoft.Exchange.DayOfWeek> m_days = null;
-        private static Service m_services;
+        private Service m_services;
         private string m_exchangeLink = String.Empty;
         private bool m_bExchLogon = false;
         private string searchFilter;

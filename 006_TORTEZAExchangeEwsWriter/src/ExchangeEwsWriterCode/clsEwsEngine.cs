@@ -131,15 +131,15 @@ namespace TORTEZA.ExchangeEwsWriter
                     objEwsCalederItem.EndTimeZone = timeZoneEnd;
                 }
 
-                if (p_sysAppointmentItem.BusyStatus > (int)TORTEZA.SysMessagingItems.olBusyStatus.olFree)
+                if (p_sysAppointmentItem.BusyStatus >= (int)TORTEZA.SysMessagingItems.olBusyStatus.olFree)
                 {
 
                     switch (p_sysAppointmentItem.BusyStatus)
                     {
-                        case 1:
+                        case 2:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Busy;
                             break;
-                        case 2:
+                        case 0:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Free;
                             break;
                         default:
@@ -184,13 +184,13 @@ namespace TORTEZA.ExchangeEwsWriter
                         objEwsCalederItem.Sensitivity = Independentsoft.Exchange.Sensitivity.Normal;
                         break;
                     case 1:
-                        objEwsCalederItem.Sensitivity = Independentsoft.Exchange.Sensitivity.Confidential;
-                        break;
-                    case 2:
                         objEwsCalederItem.Sensitivity = Independentsoft.Exchange.Sensitivity.Personal;
                         break;
-                    case 3:
+                    case 2:
                         objEwsCalederItem.Sensitivity = Independentsoft.Exchange.Sensitivity.Private;
+                        break;
+                    case 3:
+                        objEwsCalederItem.Sensitivity = Independentsoft.Exchange.Sensitivity.Confidential;
                         break;
                 }
 
@@ -225,6 +225,7 @@ namespace TORTEZA.ExchangeEwsWriter
                             break;
                     }
                 }
+                objEwsCalederItem.Flag = objFlag;
 
 
                 if (p_sysAppointmentItem.OptionalAttendees != null)

@@ -8,6 +8,7 @@ using Independentsoft.Exchange;
 using TORTEZA.SysMessagingItems;
 using System.Diagnostics;
 using System.Threading;
+using Folder = Independentsoft.Exchange.Folder;
 
 namespace TORTEZA.ExchangeEwsWriter
 {
@@ -79,9 +80,9 @@ namespace TORTEZA.ExchangeEwsWriter
                             }
                             else
                             {
-                                if (p_sysTaskItem.DueDate > DateTime.MinValue)
+                                if (p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate > DateTime.MinValue)
                                     taskRec.Range = new EndDateRecurrenceRange(p_sysTaskItem.ObjectRecurrence.RecurrenceStartDate,
-                                                                               p_sysTaskItem.DueDate);
+                                                                               p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate);
                             }
                             break;
                         }
@@ -100,7 +101,7 @@ namespace TORTEZA.ExchangeEwsWriter
                                     p_sysTaskItem.ObjectRecurrence.MonthlyRecurrence.Week_Day,
                                     p_sysTaskItem.ObjectRecurrence);
 
-                                day = getDayOfWeek(p_sysTaskItem.ObjectRecurrence.YearlyRecurrence.WeekEnum);
+                                day = getDayOfWeek((Weeks)p_sysTaskItem.ObjectRecurrence.MonthlyRecurrence.Week);
 
                                 taskRec.Pattern = new RelativeMonthlyRecurrencePattern(
                                     p_sysTaskItem.ObjectRecurrence.MonthlyRecurrence.Interval, listOfWeekDays, day);
@@ -121,7 +122,7 @@ namespace TORTEZA.ExchangeEwsWriter
                             {
                                 if (p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate > DateTime.MinValue)
                                     taskRec.Range = new EndDateRecurrenceRange(p_sysTaskItem.ObjectRecurrence.RecurrenceStartDate,
-                                                                               p_sysTaskItem.DueDate);
+                                                                               p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate);
                             }
                             break;
                         }
@@ -166,7 +167,7 @@ namespace TORTEZA.ExchangeEwsWriter
                             {
                                 if (p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate > DateTime.MinValue)
                                     taskRec.Range = new EndDateRecurrenceRange(p_sysTaskItem.ObjectRecurrence.RecurrenceStartDate,
-                                                                               p_sysTaskItem.DueDate);
+                                                                               p_sysTaskItem.ObjectRecurrence.RecurrenceEndDate);
                             }
                             break;
                         }
@@ -260,7 +261,7 @@ namespace TORTEZA.ExchangeEwsWriter
                                     case "Independentsoft.Exchange.Journal":
                                         ewsItemId = m_services.CreateItem(objGeneric, m_services.GetFolder(StandardFolder.Journal).FolderId);
                                         break;
-                                    case "Independentsoft.Exchange.Notes":
+                                    case "Independentsoft.Exchange.Note":
                                         ewsItemId = m_services.CreateItem(objGeneric, m_services.GetFolder(StandardFolder.Notes).FolderId);
                                         break;
                                     case "Independentsoft.Exchange.Appointment":

@@ -64,41 +64,50 @@ namespace TORTEZA.ExchangeEwsWriter
                             {
                                 case "1":
                                 case "Monday":
+                                case "MON":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Monday);
                                     break;
 
                                 case "2":
                                 case "Tuesday":
+                                case "TUE":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Tuesday);
                                     break;
 
                                 case "3":
                                 case "Wednesday":
+                                case "WED":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Wednesday);
                                     break;
 
                                 case "4":
                                 case "Thursday":
+                                case "THU":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Thursday);
                                     break;
 
                                 case "5":
                                 case "Friday":
+                                case "FRI":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Friday);
                                     break;
 
                                 case "6":
                                 case "Saturday":
+                                case "SAT":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Saturday);
                                     break;
 
                                 case "0":
                                 case "Sunday":
+                                case "SUN":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Sunday);
                                     break;
 
                                 case "8":
                                 case "AllDay":
+                                case "DAY":
+                                case "Everyday":
                                     DayOfWeeks.Add(Independentsoft.Exchange.DayOfWeek.Day);
                                     break;
                             }
@@ -201,7 +210,7 @@ namespace TORTEZA.ExchangeEwsWriter
 
                 if (p_sysDistListItem.Subject != null && p_sysDistListItem.Subject != "")
                 {
-                    ewsDL.Subject = regEx.Replace(p_sysDistListItem.DLName, "");
+                    ewsDL.Subject = regEx.Replace(p_sysDistListItem.Subject, "");
                 }
 
                 if (p_sysDistListItem.Members != null)
@@ -279,17 +288,17 @@ namespace TORTEZA.ExchangeEwsWriter
                     if (p_sysNoteItem.Subject.Contains("\0"))
                         ewsNote.Subject = p_sysNoteItem.Subject.Replace("\0", "");
 
-                    ewsNote.Subject = regEx.Replace(p_sysNoteItem.Subject, "");
+                    ewsNote.Subject = regEx.Replace(ewsNote.Subject ?? p_sysNoteItem.Subject, "");
                 }
                 if (p_sysNoteItem.Importance > -2)
                 {
                     switch (p_sysNoteItem.Importance)
                     {
-                        case 0:
-                            ewsNote.Importance = Independentsoft.Exchange.Importance.Normal; break;
-                        case -1:
-                            ewsNote.Importance = Independentsoft.Exchange.Importance.Low; break;
                         case 1:
+                            ewsNote.Importance = Independentsoft.Exchange.Importance.Normal; break;
+                        case 0:
+                            ewsNote.Importance = Independentsoft.Exchange.Importance.Low; break;
+                        case 2:
                             ewsNote.Importance = Independentsoft.Exchange.Importance.High; break;
                     }
                 }
@@ -333,6 +342,7 @@ namespace TORTEZA.ExchangeEwsWriter
 
                 if (p_sysNoteItem.FlagDueBy > DateTime.MinValue)
                     ewsTaskFlag.DueDate = p_sysNoteItem.FlagDueBy;
+                ewsNote.Flag = ewsTaskFlag;
                 #endregion
             }
             catch (Exception ex)
@@ -426,6 +436,7 @@ namespace TORTEZA.ExchangeEwsWriter
                 }
                 if (p_sysJournalItem.FlagDueBy > DateTime.MinValue)
                     ewsFlag.DueDate = p_sysJournalItem.FlagDueBy;
+                ewsJournal.Flag = ewsFlag;
                 if (p_sysJournalItem.Type != null && p_sysJournalItem.Type != "")
                     ewsJournal.Type = regEx.Replace(p_sysJournalItem.Type, replacement);
                 if (p_sysJournalItem.TypeDescription != null && p_sysJournalItem.TypeDescription != "")
@@ -582,9 +593,9 @@ namespace TORTEZA.ExchangeEwsWriter
                     string strSubject = p_sysTaskItem.Subject;
                     strSubject = regEx.Replace(strSubject, replacement);
                     if (p_sysTaskItem.Subject.Contains("\0"))
-                        ewsTask.Subject = p_sysTaskItem.Subject.TrimEnd(new char[] { '\0' });
+                        ewsTask.Subject = strSubject.TrimEnd(new char[] { '\0' });
                     else
-                        ewsTask.Subject = p_sysTaskItem.Subject;
+                        ewsTask.Subject = strSubject;
                 }
                 if (p_sysTaskItem.DueDate > DateTime.MinValue)
                     ewsTask.DueDate = p_sysTaskItem.DueDate;

@@ -354,6 +354,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         case FolderType.TasksFolder:
                                             result = new Folder(arrFolder[nIndex], FolderClass.TaskFolder);
                                             break;
+                                        default:
+                                            result = new Folder(arrFolder[nIndex], FolderClass.MailFolder);
+                                            break;
                                     }
                                     for (int i = 0; i < 3; i++)
                                     {

@@ -10,6 +10,7 @@ namespace TORTEZA.ExchangeEwsWriter
     using System.Runtime.CompilerServices;
     using TORTEZA.MessagingHelper;
     using TORTEZA.SysMessagingItems;
+    using Mailbox = Independentsoft.Exchange.Mailbox;
 
 
     internal partial class EwsEngine
