@@ -101,6 +101,39 @@ namespace QuavaDex.Tests
             Assert.Equal("=?utf-8?q?Gr=C3=BC=C3=9Fe?=", l_objRaw["x-note"][0]);
         }
 
+        /// <summary>
+        /// The attachment id builds the item id of each kind with its own constructor, writes it with the kind's GetUniqueID
+        /// and parses it back with the kind's Get…IDObject; FolderID.GetObjectIdAndTheType parses the item's own string.
+        /// </summary>
+        [Theory]
+        [InlineData(IPMClassType.NOTE, typeof(MailID))]
+        [InlineData(IPMClassType.APPOINTMENT, typeof(AppointmentID))]
+        [InlineData(IPMClassType.CONTACT, typeof(ContactID))]
+        [InlineData(IPMClassType.TASK, typeof(TaskID))]
+        [InlineData(IPMClassType.STICKYNOTE, typeof(NoteID))]
+        [InlineData(IPMClassType.JOURNAL, typeof(JournalID))]
+        [InlineData(IPMClassType.DISTRIBUTIONLIST, typeof(DistributionListID))]
+        public void ItemIdsSurviveTheStringRoundTrip(IPMClassType p_objKind, Type p_objIDClass)
+        {
+            AttachmentID l_objAttachmentID = new AttachmentID("reader", "mailbox", "folder", "item", "2", p_objKind);
+            string l_strItemID = l_objAttachmentID.m_objItemID.GetUniqueID();
+            string l_strAttachmentID = l_objAttachmentID.GetUniqueID();
+            Assert.Equal(l_strItemID + "_" + (int)p_objKind + "_2", l_strAttachmentID);
+
+            AttachmentID l_objBack = AttachmentID.GetAttachmentIDObject(l_strAttachmentID);
+            Assert.IsType(p_objIDClass, l_objBack.m_objItemID);
+            Assert.Equal(p_objKind, l_objBack.m_objItemType);
+            Assert.Equal("item", l_objBack.m_objItemID.m_strGenericID);
+            Assert.Equal(l_objAttachmentID.m_objItemID.m_objFolderID.m_FolderType, l_objBack.m_objItemID.m_objFolderID.m_FolderType);
+            Assert.Equal(l_strAttachmentID, l_objBack.GetUniqueID());
+
+            IPMClassType l_objType;
+            GenericItemID l_objParsed = FolderID.GetObjectIdAndTheType(l_strItemID, out l_objType);
+            Assert.IsType(p_objIDClass, l_objParsed);
+            Assert.Equal(p_objKind, l_objType);
+            Assert.Equal(l_strItemID, l_objParsed.GetUniqueID());
+        }
+
         [Fact]
         public void ItemTypeSynonymsShareTheirValues()
         {

@@ -163,21 +163,21 @@ namespace TORTEZA.SysMessagingItems
                                 p_oItemType = IPMClassType.APPOINTMENT;
                                 AppointmentID aID = new AppointmentID();
                                 aID.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                aID.strCalendarID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                aID.m_strGenericID = aID.strCalendarID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = aID;
                                 aID = null; break;
                             case 3:
                                 p_oItemType = IPMClassType.JOURNAL;
                                 JournalID jID = new JournalID();
                                 jID.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                jID.strJournalID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                jID.m_strGenericID = jID.strJournalID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = jID;
                                 jID = null; break;
                             case 4:
                                 p_oItemType = IPMClassType.NOTE;
                                 MailID mID = new MailID();
                                 mID.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                mID.m_strMailID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                mID.m_strGenericID = mID.m_strMailID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = mID;
                                 mID = null;
                                 break;
@@ -185,28 +185,28 @@ namespace TORTEZA.SysMessagingItems
                                 p_oItemType = IPMClassType.STICKYNOTE;
                                 NoteID noteId = new NoteID();
                                 noteId.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                noteId.strNoteID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                noteId.m_strGenericID = noteId.strNoteID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = noteId;
                                 noteId = null; break;
                             case 6:
-                                p_oItemType = IPMClassType.STICKYNOTE;
+                                p_oItemType = IPMClassType.TASK;
                                 TaskID taskId = new TaskID();
                                 taskId.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                taskId.strTaskID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                taskId.m_strGenericID = taskId.strTaskID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = taskId;
                                 taskId = null; break;
                             case 7:
-                                p_oItemType = IPMClassType.STICKYNOTE;
+                                p_oItemType = IPMClassType.CONTACT;
                                 ContactID contactId = new ContactID();
                                 contactId.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                contactId.strContactID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                contactId.m_strGenericID = contactId.strContactID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = contactId;
                                 contactId = null; break;
                             case 8:
-                                p_oItemType = IPMClassType.STICKYNOTE;
+                                p_oItemType = IPMClassType.DISTRIBUTIONLIST;
                                 DistributionListID distListID = new DistributionListID();
                                 distListID.m_objFolderID = GetFolderObject(strTotalFolderPath);
-                                distListID.strDistributionListID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
+                                distListID.m_strGenericID = distListID.strDistributionListID = strMailMessageIdentifiers[strMailMessageIdentifiers.Length - 1];
                                 genericItemId = distListID;
                                 distListID = null; break;
                             case 9://storemessage , should be handled here since no object Id will be present
