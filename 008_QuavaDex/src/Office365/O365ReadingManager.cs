@@ -107,7 +107,7 @@ namespace Office365Backup.Model
             try
             {
 
-                p_strValPathName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\XML\\SYSReaderDLLPaths.xml";
+                p_strValPathName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "SYSReaderDLLPaths.xml");
 
                 if (!File.Exists(p_strValPathName))
                 {
@@ -358,7 +358,7 @@ namespace Office365Backup.Model
                 f_ReaderObj.eGetAttachment -= new AttachmentFound(f_ReaderObj_eGetAttachment);
                 f_ReaderObj.eGetFolder -= new FolderFound(f_ReaderObj_eGetFolder);
                 f_ReaderObj.eGetMail -= new MailFound(f_ReaderObj_eGetMail);
-                f_ReaderObj.eGetMailbox -= new MailboxFound(f_ReaderObj_eGetMailbox);
+                f_ReaderObj.eGetMailbox -= new TORTEZA.Reader.MailboxFound(f_ReaderObj_eGetMailbox);
                 f_ReaderObj.eGetPercentage -= new UpdatePercentage(f_ReaderObj_eGetPercentage);
                 f_ReaderObj.eFolderItemsCompletion -= new FolderItemsCompletion(f_ReaderObj_eFolderItemsCompletion);
 
@@ -371,7 +371,7 @@ namespace Office365Backup.Model
                 f_ReaderObj.eGetAttachment += new AttachmentFound(f_ReaderObj_eGetAttachment);
                 f_ReaderObj.eGetFolder += new FolderFound(f_ReaderObj_eGetFolder);
                 f_ReaderObj.eGetMail += new MailFound(f_ReaderObj_eGetMail);
-                f_ReaderObj.eGetMailbox += new MailboxFound(f_ReaderObj_eGetMailbox);
+                f_ReaderObj.eGetMailbox += new TORTEZA.Reader.MailboxFound(f_ReaderObj_eGetMailbox);
                 f_ReaderObj.eGetPercentage += new UpdatePercentage(f_ReaderObj_eGetPercentage);
                 f_ReaderObj.eFolderItemsCompletion += new FolderItemsCompletion(f_ReaderObj_eFolderItemsCompletion);
 
@@ -545,21 +545,21 @@ namespace Office365Backup.Model
                 CheckItemType pCkhItm = new CheckItemType();
                 pCkhItm.bChkAll = true;
                 pCkhItm.bCkhMail = true;
-                string DestPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\TORTEZATemp";
+                string DestPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "TORTEZATemp");
                 if (!Directory.Exists(DestPath))
                 {
 
                     Directory.CreateDirectory(DestPath);
                 }
-                string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\OSTCRE.dll";
+                string strPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "OSTCRE.dll");
 
-                string DLLTempDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\CDTPLTemp";
+                string DLLTempDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "CDTPLTemp");
                 if (!Directory.Exists(DLLTempDir))
                 {
 
                     Directory.CreateDirectory(DLLTempDir);
                 }
-                m_StrSerializePath = DLLTempDir + "\\" + Guid.NewGuid().ToString() + ".dat";
+                m_StrSerializePath = Path.Combine(DLLTempDir, Guid.NewGuid().ToString() + ".dat");
 
                 CreateParam pCreateParam = new CreateParam();
                 pCreateParam.m_strSourcePath = p_PSTPath;
@@ -598,7 +598,7 @@ namespace Office365Backup.Model
             string DestPath = String.Empty;
 
             O365CreateParams l_objCreateParam = new O365CreateParams();
-            DestPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\TORTEZATemp";
+            DestPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "TORTEZATemp");
             if (!Directory.Exists(DestPath))
             {
 
@@ -627,14 +627,14 @@ namespace Office365Backup.Model
 
             try
             {
-                string l_strDLLNameWithPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\ReaderOffice365.dll";
-                string DLLTempDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\CDTPLTemp";
+                string l_strDLLNameWithPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ReaderOffice365.dll");
+                string DLLTempDir = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "CDTPLTemp");
                 if (!Directory.Exists(DLLTempDir))
                 {
 
                     Directory.CreateDirectory(DLLTempDir);
                 }
-                m_StrSerializePath = DLLTempDir + "\\" + Guid.NewGuid().ToString() + ".dat";
+                m_StrSerializePath = Path.Combine(DLLTempDir, Guid.NewGuid().ToString() + ".dat");
 
                 l_objReader2 = CreateReaderObject(l_strDLLNameWithPath, parameters);
 
@@ -681,7 +681,7 @@ namespace Office365Backup.Model
 
                 if (l_arrDLLDetails != null)
                 {
-                    l_strFullDLLPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + l_arrDLLDetails[0];
+                    l_strFullDLLPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), l_arrDLLDetails[0].ToString());
                     l_objReader2 = (ICloudReader.ICloudReader)l_objReaderMngr.GetReader(l_strFullDLLPath, l_arrDLLDetails[1].ToString(), p_parms);
                 }
 
@@ -704,7 +704,7 @@ namespace Office365Backup.Model
                 f_Reader2Obj.eGetAttachment -= new AttachmentFound(f_Reader2Obj_eGetAttachment);
                 f_Reader2Obj.eGetFolder -= new FolderFound(f_Reader2Obj_eGetFolder);
                 f_Reader2Obj.eGetMail -= new MailFound(f_Reader2Obj_eGetMail);
-                f_Reader2Obj.eGetMailbox -= new MailboxFound(f_Reader2Obj_eGetMailbox);
+                f_Reader2Obj.eGetMailbox -= new TORTEZA.Reader.MailboxFound(f_Reader2Obj_eGetMailbox);
                 f_Reader2Obj.eGetPercentage -= new UpdatePercentage(f_Reader2Obj_eGetPercentage);
                 f_Reader2Obj.eveCalendarEntry -= new ICloudReader.CalendarEntry(f_Reader2Obj_eveCalendarEntry);
                 f_Reader2Obj.eveContactEntry -= new ICloudReader.ContactEntry(f_Reader2Obj_eveContactEntry);
@@ -720,7 +720,7 @@ namespace Office365Backup.Model
                 f_Reader2Obj.eGetAttachment += new AttachmentFound(f_Reader2Obj_eGetAttachment);
                 f_Reader2Obj.eGetFolder += new FolderFound(f_Reader2Obj_eGetFolder);
                 f_Reader2Obj.eGetMail += new MailFound(f_Reader2Obj_eGetMail);
-                f_Reader2Obj.eGetMailbox += new MailboxFound(f_Reader2Obj_eGetMailbox);
+                f_Reader2Obj.eGetMailbox += new TORTEZA.Reader.MailboxFound(f_Reader2Obj_eGetMailbox);
                 f_Reader2Obj.eGetPercentage += new UpdatePercentage(f_Reader2Obj_eGetPercentage);
                 f_Reader2Obj.eveCalendarEntry += new ICloudReader.CalendarEntry(f_Reader2Obj_eveCalendarEntry);
                 f_Reader2Obj.eveContactEntry += new ICloudReader.ContactEntry(f_Reader2Obj_eveContactEntry);

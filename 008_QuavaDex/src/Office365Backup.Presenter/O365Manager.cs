@@ -17,7 +17,6 @@ namespace Office365Backup.Presenter
     using TORTEZA.Reader.Reader2.ICloudReader;
     using TORTEZA.MailExaminerCommon;
 
-    using CDirectory = TORTEZA.SysMessagingItems.Directory;
     using TORTEZA.SysMessagingItems;
     using TORTEZA.Writer;
     using System.IO;
@@ -135,12 +134,10 @@ namespace Office365Backup.Presenter
                 }
                 try
                 {
+                    if (!MessageClass.IsPause)
+                        WaitForWriterThread();
                     if (!MessageClass.IsPause && !MessageClass.IsStop)
                     {
-                        while (!m_IsMailboxComplete)
-                        {
-                        }
-
                         if (eveOperationComplete != null)
                             eveOperationComplete(true);
                     }
@@ -250,6 +247,7 @@ namespace Office365Backup.Presenter
 
                     if (m_IsMailboxComplete)
                     {
+                        WaitForWriterThread();
                         if (eveOperationComplete != null)
                             eveOperationComplete(true);
                         f_flag = true;
@@ -514,7 +512,10 @@ namespace Office365Backup.Presenter
                             }
                         }
                     }
+                    WaitForWriterThread();
                 }
+                else
+                    WaitForWriterQueue();
 
                 if (eveMailboxComplete != null)
                     eveMailboxComplete(p_Mailbox);
@@ -630,6 +631,7 @@ namespace Office365Backup.Presenter
                     bgWorkerReader.DoWork += new DoWorkEventHandler(bgWorkerWriter_DoWork);
                     bgWorkerReader.WorkerSupportsCancellation = true;
                     bgWorkerReader.RunWorkerAsync(Params);
+                    m_ObjWriterReady.WaitOne();
                 }
 
 
@@ -808,6 +810,7 @@ namespace Office365Backup.Presenter
             try
             {
                 Thread t = new Thread(DeQueItems);
+                m_WriterThread = t;
                 t.Start();
             }
             catch (Exception ex)
@@ -841,7 +844,7 @@ namespace Office365Backup.Presenter
 
                         if (MessageClass.DemoVersion)
                         {
-                            if (m_ObjBackParam.BackupOption == OperationParam.WriterType.ExchangeOnline || m_ObjBackParam.BackupOption == OperationParam.WriterType.O365)
+                            if (m_ObjBackParam.BackupOption == OperationParam.WriterType.PST || m_ObjBackParam.BackupOption == OperationParam.WriterType.O365)
                             {
                                 if (MessageClass.IsBackupMailBox)
                                 {
@@ -886,6 +889,8 @@ namespace Office365Backup.Presenter
                                     break;
                                 }
                             }
+                            if (m_IsMailboxComplete && !MessageClass.IsPause)
+                                break;
                             f_eve.WaitOne(500);
                         }
 
@@ -982,11 +987,12 @@ namespace Office365Backup.Presenter
                                        while (!m_ReadManager.m_IsFoldersCompleted || (m_HTQuiueItems != null && ((Queue)m_HTQuiueItems[m_StrMailboxID]).Count > 0))
                                        {
                                            if (MessageClass.DemoVersion ? m_ReadManager.m_IsFoldersCompleted : false) { break; }
+                                           if (MessageClass.IsStop) { break; }
                                            MessageConst.m_ExceptionLogger.LogError("O365Manager", ClassName, "====Wait for Completion====" + m_StrMailboxID);
                                            m_ObjResetEvent.WaitOne(3000);
                                        }
 
-                                       System.Threading.Thread.Sleep(90000);
+                                       WaitForWriterThread();
                                    }
 
                                 if (!MessageClass.IsStop)
@@ -1111,14 +1117,14 @@ namespace Office365Backup.Presenter
                     f_FailTime = f_FailTime.Replace(':', '_');
                     f_FailTime = f_FailTime.Replace('-', '_');
 
-                    if (!System.IO.Directory.Exists(Path.GetDirectoryName(Application.ExecutablePath) + "\\Failure Report"))
+                    if (!System.IO.Directory.Exists(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Failure Report")))
                     {
-                        System.IO.Directory.CreateDirectory(Path.GetDirectoryName(Application.ExecutablePath) + "\\Failure Report");
+                        System.IO.Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Failure Report"));
                     }
                     if (MessageClass.AppImpersonation)
-                        f_FailReportPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Failure Report\\" + m_ObjBackParam.adminID + "_" + f_FailTime + ".csv";
+                        f_FailReportPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Failure Report", m_ObjBackParam.adminID + "_" + f_FailTime + ".csv");
                     else
-                        f_FailReportPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\Failure Report\\" + m_ObjBackParam.userID + "_" + f_FailTime + ".csv";
+                        f_FailReportPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Failure Report", m_ObjBackParam.userID + "_" + f_FailTime + ".csv");
                     using (var f_SW = new StreamWriter(f_FailReportPath))
                     {
                         string delimiter = Environment.NewLine;

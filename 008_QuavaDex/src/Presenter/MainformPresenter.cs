@@ -343,7 +343,7 @@ namespace Office365Backup.Presenter
 		{
 			try
 			{
-				IPHostEntry hostEntry1 = Dns.GetHostEntry("www.google.com");
+				IPHostEntry hostEntry1 = Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");
 				return true;
 			}
 			catch (Exception)
@@ -398,7 +398,7 @@ namespace Office365Backup.Presenter
 
 				if (p_CollectionDic != null && p_CollectionDic.Keys.Count > 0)
 				{
-					foreach (string CollectString in p_CollectionDic.Keys)
+					foreach (string CollectString in p_CollectionDic.Keys.ToList())
 					{
 						try
 						{

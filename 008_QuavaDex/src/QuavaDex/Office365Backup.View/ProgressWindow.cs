@@ -270,7 +270,7 @@ namespace Office365Backup.View
         {
             try
             {
-                System.Net.IPHostEntry objIPHE = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.IPHostEntry objIPHE = System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");
                 return true;
             }
             catch (Exception)

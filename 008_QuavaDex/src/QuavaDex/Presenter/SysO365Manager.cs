@@ -127,11 +127,11 @@ namespace Office365Backup.Presenter
 
                     foreach (Command run in new Command[] { m_ConnectToMSOLCommand, m_GetUserCommand })
                     {
-                        Pipeline m_UserPipeline = m_UserRunspace.CreatePipeline();
-                        m_UserPipeline.Commands.Add(run);
+                        PowerShell m_UserPipeline = PowerShell.Create(); m_UserPipeline.Runspace = m_UserRunspace;
+                        m_UserPipeline.Commands.AddCommand(run);
 
                         Collection<PSObject> output = m_UserPipeline.Invoke();
-                        Collection<object> objError = m_UserPipeline.Error.ReadToEnd();
+                        Collection<object> objError = new Collection<object>(new List<object>(m_UserPipeline.Streams.Error));
 
                         if (objError.Count > 0 && run == m_ConnectToMSOLCommand) // Error to Connect MSOnline  
                         {
@@ -632,7 +632,7 @@ namespace Office365Backup.Presenter
             try
             {
                 System.Net.IPHostEntry hostEntry;
-                hostEntry = System.Net.Dns.GetHostEntry("www.google.com");
+                hostEntry = System.Net.Dns.GetHostEntry(System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com");
                 return true;
             }
             catch (Exception)

@@ -75,7 +75,6 @@ namespace Office365Backup
             {
                 MessageClass.DemoVersion = true;
                 MessageClass.ShowAlert(MessageClass.CompanyName + " " + MessageClass.ProductName, CommonClass.INVALID_LICENSE, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
-                return;
             }
 
             m_ObjSysMainformPresenter = new SysMainformPresenter(this);
@@ -127,7 +126,7 @@ namespace Office365Backup
                 m_ObjLoginFormControl.eveCloseLoginControl -= new Office365Backup.View.LoginFormControl.CloseLoginControl(m_ObjLoginFormControl_eveCloseLoginControl);
                 m_ObjLoginFormControl.eveCloseLoginControl += new Office365Backup.View.LoginFormControl.CloseLoginControl(m_ObjLoginFormControl_eveCloseLoginControl);
 
-                Configuration config = ConfigurationManager.OpenExeConfiguration(Application.StartupPath + "\\QuavaDex.exe");
+                Configuration config = ConfigurationManager.OpenExeConfiguration(System.IO.Path.Combine(Application.StartupPath, "QuavaDex.exe"));
 
                 string FirstRun = config.AppSettings.Settings["IsFirstRun"].Value.ToString();
 
@@ -276,7 +275,9 @@ namespace Office365Backup
                    
                     if (!p_bClose)
                     {
+                        this.Enabled = true; // Mono ignores Close() of a form that the modal sign-in window disables
                         this.Close();
+                        this.Enabled = false;
                     }
                 }
                 else
@@ -359,7 +360,11 @@ namespace Office365Backup
                     m_sysloginForm.Close();
                 }
                 else
+                {
+                    this.Enabled = true; // Mono ignores Close() of a form that the modal sign-in window disables
                     this.Close();
+                    this.Enabled = false;
+                }
             }
             catch (Exception ex)
             {
@@ -458,7 +463,7 @@ namespace Office365Backup
                         ((TreeView)obj[0]).CollapseAll();
                     }
                     Application.DoEvents();
-                    if (!MessageClass.AppImpersonation)
+                    if (!MessageClass.AppImpersonation && bg_Filltreeview.IsBusy)
                     {
                         m_ObjProgressImage = new Office365Backup.View.ProgressImage();
                         m_ObjProgressImage.ShowDialog();

@@ -236,7 +236,7 @@ namespace Office365Backup.View
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
+            this.imageList.Images.AddRange(new System.Drawing.Image[] { (System.Drawing.Image)resources.GetObject("folder.png"), (System.Drawing.Image)resources.GetObject("user.png") });
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, "folder.png");
             this.imageList.Images.SetKeyName(1, "user.png");

@@ -428,6 +428,7 @@ namespace Office365Backup.View
                         m_DtSearch.Rows.Add(dtRow);
                     }
 
+                    GridColumns.Declare(dgView_SearchResult, m_DtSearch);
                     dgView_SearchResult.DataSource = m_DtSearch;
                     dgView_SearchResult.AdvancedCellBorderStyle.All = DataGridViewAdvancedCellBorderStyle.Outset;
                     dgView_SearchResult.ColumnHeadersDefaultCellStyle.Font = new Font("Tahoma", 9.75f, System.Drawing.FontStyle.Bold);
@@ -750,6 +751,7 @@ namespace Office365Backup.View
             try
             {
                 m_ProgWindow = new ProgressWindow();
+                IntPtr l_Handle = m_ProgWindow.Handle;
 
                 Image image = Office365Backup.Properties.Resources.loading;
                 MemoryStream ms = new MemoryStream();
@@ -824,6 +826,7 @@ namespace Office365Backup.View
                 }
 
                 m_ProgWindow.lnkLbl_Destination.Text = txtbox_Destination.Text;
+                GridColumns.Declare(m_ProgWindow.dgView_Report, m_dtProgess);
                 m_ProgWindow.dgView_Report.DataSource = m_dtProgess;
                 m_ProgWindow.dgView_Report.AdvancedCellBorderStyle.All = DataGridViewAdvancedCellBorderStyle.Outset;
                 m_ProgWindow.dgView_Report.ColumnHeadersDefaultCellStyle.Font = new Font("Tahoma", 9.75f, System.Drawing.FontStyle.Bold);
@@ -1173,6 +1176,7 @@ namespace Office365Backup.View
                 {
                     chkBox_SelectAll.Enabled = true;
                 }
+                GridColumns.Declare(dView, m_UserDataTable);
                 dView.DataSource = m_UserDataTable;
 
 
@@ -1266,7 +1270,7 @@ namespace Office365Backup.View
         {
             try
             {
-                String path = Path.GetDirectoryName(Application.ExecutablePath) + "\\SampleUser.csv";
+                String path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "SampleUser.csv");
 
                 System.Diagnostics.Process.Start(path);
             }

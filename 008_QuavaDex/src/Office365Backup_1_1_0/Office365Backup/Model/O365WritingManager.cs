@@ -53,6 +53,11 @@ namespace Office365Backup.Model
         internal int m_SelectedNamingIndex = -1;
         #endregion public members
 
+        /// <summary>
+        /// Folder ids of the notes' folders by folder path (a note carries no id).
+        /// </summary>
+        private Dictionary<string, FolderID> m_NoteFolderIDs = new Dictionary<string, FolderID>();
+
         #region counters
         internal int m_CalCount = 0;
         internal int m_ContCount = 0;
@@ -112,7 +117,7 @@ namespace Office365Backup.Model
             try
             {
                 string AssemblyPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                string l_strPath = AssemblyPath + @"\XML\Writer.xml";
+                string l_strPath = Path.Combine(AssemblyPath, "XML", "Writer.xml");
 
                 if (File.Exists(l_strPath))
                 {
@@ -167,7 +172,7 @@ namespace Office365Backup.Model
             try
             {
                 string AssemblyPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                FilePath = AssemblyPath + @"\XML\Writer.xml";
+                FilePath = Path.Combine(AssemblyPath, "XML", "Writer.xml");
                 if (!File.Exists(FilePath))
                 {
                     MessageConst.m_ExceptionLogger.LogError("O365WritingManager", "LoadTheReaderDLLFromXML", "--->File Not Present");
@@ -268,6 +273,59 @@ namespace Office365Backup.Model
             return l_ObjLoadedObject;
         }
 
+        /// <summary>
+        /// Creates the writer of the chosen output (m_BackupOptionEnum, PST or O365): the factory class and its DLL
+        /// are looked up in XML/Writer.xml, the writer manager loads the factory and creates the writer with the
+        /// parameters, and the writer's events are subscribed.
+        /// </summary>
+        /// <param name="p_objCreateParams">CreateWriterParams (PST) or CreateMailboxWriterParams (O365).</param>
+        /// <returns>true when the writer was created.</returns>
+        internal bool CreateWriter(object p_objCreateParams)
+        {
+            string l_strClassName = null;
+            string l_strDllName = null;
+            try
+            {
+                GetClassNameFromWriterXMLFile(m_BackupOptionEnum.ToString(), out l_strClassName, out l_strDllName);
+                string l_strDllPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), l_strDllName);
+                m_ObjWriter = new TORTEZA.WriterManager.WriterManager().GetWriter(l_strDllPath, l_strClassName, new object[] { p_objCreateParams }) as IWriter;
+                if (null == m_ObjWriter)
+                {
+                    MessageConst.m_ExceptionLogger.LogError("O365WritingManager", "CreateWriter", "No writer from " + l_strDllPath + " " + l_strClassName);
+                    return false;
+                }
+                m_ObjWriter.OnExportSuccess += new ExportSuccess(m_ObjWriter_OnExportSuccess);
+                m_ObjWriter.OnExportFailure += new ExportFailure(m_ObjWriter_OnExportFailure);
+                m_ObjWriter.OnExportDriveFull += new ExportDriveFull(m_ObjWriter_OnExportDriveFull);
+                m_ObjWriter.onExportFileNameChanged += new ExportFileNameChanged(m_ObjWriter_onExportFileNameChanged);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                MessageConst.m_ExceptionLogger.LogError("O365WritingManager", "CreateWriter", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Releases the writer once its mailbox is written.
+        /// </summary>
+        internal void ReleaseWriter()
+        {
+            try
+            {
+                if (null != m_ObjWriter)
+                    m_ObjWriter.Release();
+            }
+            catch (Exception ex)
+            {
+                MessageConst.m_ExceptionLogger.LogError("O365WritingManager", "ReleaseWriter", ex);
+            }
+            finally
+            {
+                m_ObjWriter = null;
+            }
+        }
 
         void m_ObjWriter_OnExportSuccess(TORTEZA.Writer.ItemInfo p_objItemInfo)
         {
@@ -659,12 +717,17 @@ namespace Office365Backup.Model
                     l_objCreateParams.ShortFolderPath = p_strDestPathWithUser;
                     p_folderId = ((DistListItem)l_DistListItem).DistList_ID.m_objFolderID;
                 }
+                if (p_ItemObj is TaskItem || p_ItemObj is JournalItem || p_ItemObj is NoteItem)
+                {
+                    l_objCreateParams.objGenericMsgItem = (GenericOutlookItem)p_ItemObj;
+                    p_folderId = GetFolderIDOfItem((GenericOutlookItem)p_ItemObj);
+                }
 
                 m_ObjWriter.DiskFullContinue = true;
                    m_ObjWriter.AddItem(GetFolderItem(p_folderId), l_objCreateParams);
                 try
                 {
-                    System.IO.File.Delete(((Mail)p_ItemObj).m_strEMLFilePath);
+                    if (p_ItemObj is Mail) System.IO.File.Delete(((Mail)p_ItemObj).m_strEMLFilePath);
                 }
                 catch { }
                 l_Contact = null;
@@ -855,6 +918,14 @@ namespace Office365Backup.Model
                         folderPath = ((TaskItem)p_ItemObj).FolderPath;
 
                     }
+                    if (p_ItemObj is NoteItem)
+                    {
+                        if (!OperationParam.IsNotes)
+                            return;
+                        l_objCreateParams.objGenericMsgItem = (NoteItem)p_ItemObj;
+                        p_folderId = GetFolderIDOfItem((NoteItem)p_ItemObj);
+                        folderPath = ((NoteItem)p_ItemObj).FolderPath;
+                    }
                     l_folder = GetFolderItem(p_folderId);
                     
                     string[] TempfolderPath = folderPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
@@ -886,7 +957,7 @@ namespace Office365Backup.Model
                 
                 try
                 {
-                    System.IO.File.Delete(((Mail)p_ItemObj).m_strEMLFilePath);
+                    if (p_ItemObj is Mail) System.IO.File.Delete(((Mail)p_ItemObj).m_strEMLFilePath);
                 }
                 catch { }
                 l_Contact = null;
@@ -932,11 +1003,11 @@ namespace Office365Backup.Model
 
                 //Create new Folder
                 p_ObjMail.m_strFolderPath = RemoveInvalidChar(p_ObjMail.m_strFolderPath.Trim('\\').Replace(':', '_'));
-                l_strDestPath = p_strDestPath + '\\' + p_ObjMail.m_strFolderPath.Trim('\\');
+                l_strDestPath = CombinePath(p_strDestPath, p_ObjMail.m_strFolderPath);
 
                 if (l_strDestPath.Length > 248)
                 {
-                    l_strDestPath = p_strDestPath + @"\CDTPL";
+                    l_strDestPath = Path.Combine(p_strDestPath, "CDTPL");
                 }
                 if (!System.IO.Directory.Exists(l_strDestPath))
                     System.IO.Directory.CreateDirectory(l_strDestPath);
@@ -1018,10 +1089,13 @@ namespace Office365Backup.Model
                             l_strRetMailFileName = p_ObjMail.SenderEmailAddress + "_" + strSubject;
 
                         break;
+                    case 9:         //S-DD-MM-YY_Sub
+                        l_strRetMailFileName = (p_ObjMail.SenderEmailAddress ?? p_ObjMail.SenderName) + "_" + (p_ObjMail.ReceivedDateTime != DateTime.MinValue ? p_ObjMail.ReceivedDateTime : p_ObjMail.SentOn).ToString("ddMMyyyy") + "_" + strSubject;
+                        break;
                 }
 
                 l_strRetMailFileName = RemoveInvalidChar(l_strRetMailFileName.Replace(':', '_').Replace('\\', '_'));
-                l_strDestPath = l_strDestPath + "\\" + l_strRetMailFileName + ".eml";
+                l_strDestPath = Path.Combine(l_strDestPath, l_strRetMailFileName + ".eml");
 
                 if (l_strDestPath.Length > 248)
                 {
@@ -1029,8 +1103,8 @@ namespace Office365Backup.Model
                     {
                         l_strRetMailFileName = l_strRetMailFileName.Substring(0,l_strDestPath.Length - 240);
 
-                        l_strDestPath = p_strDestPath + '\\' + p_ObjMail.m_strFolderPath.Trim('\\')
-                        + "\\" + l_strRetMailFileName + ".eml";
+                        l_strDestPath = Path.Combine(CombinePath(p_strDestPath, p_ObjMail.m_strFolderPath)
+                        , l_strRetMailFileName + ".eml");
                     }
                       else
                     {  if (p_strDestPath.Length < 248)
@@ -1113,6 +1187,27 @@ namespace Office365Backup.Model
             return null;
         }
 
+        /// <summary>
+        /// The folder id of a task, journal or note. A note carries no id: its folder is the one of m_LstFolders
+        /// with the note's folder path, looked up once and kept (AddtoOffice365 later shortens that folder's path).
+        /// </summary>
+        private FolderID GetFolderIDOfItem(GenericOutlookItem p_Item)
+        {
+            if (p_Item is TaskItem)
+                return ((TaskItem)p_Item).Task_ID.m_objFolderID;
+            if (p_Item is JournalItem)
+                return ((JournalItem)p_Item).Journal_ID.m_objFolderID;
+            FolderID l_objFolderID;
+            if (!m_NoteFolderIDs.TryGetValue(p_Item.FolderPath, out l_objFolderID))
+            {
+                Folder l_objFolder = m_LstFolders.Find(f => f.m_folderPath == p_Item.FolderPath);
+                if (null == l_objFolder)
+                    return null;
+                l_objFolderID = m_NoteFolderIDs[p_Item.FolderPath] = l_objFolder.m_objFolderID;
+            }
+            return l_objFolderID;
+        }
+
         #region File Name Generation method
 
 
@@ -1132,7 +1227,7 @@ namespace Office365Backup.Model
                 {
                     l_strFullFilePath = System.IO.Path.GetFileNameWithoutExtension(f_strSrcFilepath);
                     l_strFullFilePath = l_strFullFilePath + @"(" + l_iFileIndex + @")";
-                    l_strFullFilePath = l_strDestPath +   @"\" + l_strFullFilePath + ext;
+                    l_strFullFilePath = Path.Combine(l_strDestPath, l_strFullFilePath + ext);
                     ++l_iFileIndex;
                 }
             }
@@ -1161,7 +1256,7 @@ namespace Office365Backup.Model
             {
                 if (!string.IsNullOrEmpty(l_strNewFileName))
                 {
-                    l_strSubject = DestinationFilePath.Substring(DestinationFilePath.LastIndexOf('\\') + 1);
+                    l_strSubject = Path.GetFileName(DestinationFilePath);
                     l_strSubject = l_strSubject.Substring(0, l_strSubject.LastIndexOf('.'));
                     l_strExtension = DestinationFilePath.Substring(DestinationFilePath.LastIndexOf('.'));
 
@@ -1176,28 +1271,28 @@ namespace Office365Backup.Model
 
                         if (string.IsNullOrEmpty(ShortFolderPath))
                         {
-                            ShortFolderPath = DestinationFilePath.Substring(0, DestinationFilePath.LastIndexOf('\\'));
+                            ShortFolderPath = Path.GetDirectoryName(DestinationFilePath);
                         }
                         else
                         {
-                             if (!Directory.Exists(ShortFolderPath.TrimEnd('\\') + "\\CDTPL"))
+                             if (!Directory.Exists(Path.Combine(ShortFolderPath, "CDTPL")))
                             {
-                                Directory.CreateDirectory(ShortFolderPath.TrimEnd('\\') + "\\CDTPL");
-                                ShortFolderPath = ShortFolderPath.TrimEnd('\\') + "\\CDTPL";
+                                Directory.CreateDirectory(Path.Combine(ShortFolderPath, "CDTPL"));
+                                ShortFolderPath = Path.Combine(ShortFolderPath, "CDTPL");
                             }
                             else
                             {
-                                ShortFolderPath = ShortFolderPath.TrimEnd('\\') + "\\CDTPL";
+                                ShortFolderPath = Path.Combine(ShortFolderPath, "CDTPL");
                             }
                         }
-                        l_strNewFileName = ShortFolderPath.TrimEnd('\\') + "\\" + l_strSubject;
+                        l_strNewFileName = Path.Combine(ShortFolderPath, l_strSubject);
                         int i = l_strSubject.Length;
                         if (l_strNewFileName.Length > 242)
                         {
                             while (l_strNewFileName.Length > 242)
                             {
                                 if (i == 1) { break; }
-                                l_strNewFileName = ShortFolderPath.TrimEnd('\\') + "\\" + l_strSubject.Substring(0, i - 1);
+                                l_strNewFileName = Path.Combine(ShortFolderPath, l_strSubject.Substring(0, i - 1));
                                 i--;
                             }
                         }
@@ -1223,6 +1318,21 @@ namespace Office365Backup.Model
         }
         #endregion
         #region File Name Correction method
+        /// <summary>
+        /// Joins a file-system folder and a mailbox folder path ("\"-separated) into a file-system path, one
+        /// directory per mailbox folder.
+        /// </summary>
+        /// <param name="p_strRoot">File-system folder.</param>
+        /// <param name="p_strFolderPath">Mailbox folder path.</param>
+        /// <returns>The joined path.</returns>
+        private static string CombinePath(string p_strRoot, string p_strFolderPath)
+        {
+            string l_strPath = p_strRoot;
+            foreach (string l_strPart in p_strFolderPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                l_strPath = Path.Combine(l_strPath, l_strPart);
+            return l_strPath;
+        }
+
         public static string RemoveInvalidChar(string strString)
         {
             string strMtdname = "RemoveInvalidChar";

@@ -218,7 +218,7 @@ namespace Office365Backup.View
             // 
             // imgList
             // 
-            this.imgList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgList.ImageStream")));
+            this.imgList.Images.AddRange(new System.Drawing.Image[] { (System.Drawing.Image)resources.GetObject("folder16.ico"), (System.Drawing.Image)resources.GetObject("User_icon.png"), (System.Drawing.Image)resources.GetObject("PSTRootIcon.png") });
             this.imgList.TransparentColor = System.Drawing.Color.Transparent;
             this.imgList.Images.SetKeyName(0, "folder16.ico");
             this.imgList.Images.SetKeyName(1, "User_icon.png");
@@ -395,7 +395,6 @@ namespace Office365Backup.View
             // 
             // toolTip
             // 
-            this.toolTip.BackColor = System.Drawing.Color.Transparent;
             this.toolTip.ForeColor = System.Drawing.Color.Silver;
             this.toolTip.Popup += new System.Windows.Forms.PopupEventHandler(this.toolTip_Popup);
             // 

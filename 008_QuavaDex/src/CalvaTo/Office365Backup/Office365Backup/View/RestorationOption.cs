@@ -10,8 +10,6 @@ using System.Threading;
 using Office365Backup.Common;
 using System.Linq;
 using Office365Backup.Presenter;
-using ReaderManager;
-using WriterManager;
 using Microsoft.Win32;
 using TORTEZA.MailExaminerCommon;
 using System.Globalization;
@@ -1117,7 +1115,7 @@ namespace Office365Backup.View
         {
             try
             {                       
-            string appPath = Path.GetDirectoryName(Application.ExecutablePath) + @"\SamplePST.csv";
+            string appPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "SamplePST.csv");
             System.Diagnostics.Process.Start(appPath);            
             }
             catch (Exception ex)
@@ -1167,6 +1165,7 @@ namespace Office365Backup.View
             try
             {
                 m_ProgWindow = new ProgressWindow();
+                IntPtr l_Handle = m_ProgWindow.Handle;
                 img = Properties.Resources.loading;
                 ms = new MemoryStream();
                 img.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
@@ -1237,6 +1236,7 @@ namespace Office365Backup.View
                     MessageClass.ShowAlert(MessageClass.ProductName, Common.CommonClass.MESSAGE_DEMO_RESTORE_LIMITATION, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
                 }
                 m_ProgWindow.lnkLbl_Destination.Visible = false;
+                GridColumns.Declare(m_ProgWindow.dgView_Report, m_dtProgess);
                 m_ProgWindow.dgView_Report.DataSource = m_dtProgess;
 
                 #region  Region for Troubleshooting the Gridview utilities like size and design
@@ -1340,6 +1340,21 @@ namespace Office365Backup.View
             {
                 MessageConst.m_ExceptionLogger.LogError("RestorationOption", "m_ProgWindow_eve_StopBackup", ex);
                 MessageConst.m_ExceptionLogger.LogError("RestorationOption", "m_ProgWindow_eve_StopBackup::StackTrace :: ", ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Method for handling the pause button click (the button is hidden while restoring)
+        /// </summary>
+        void m_ProgWindow_evePause()
+        {
+            try
+            {
+                m_ObjManager.PauseBackup();
+            }
+            catch (Exception ex)
+            {
+                MessageConst.m_ExceptionLogger.LogError("RestorationOption", "m_ProgWindow_evePause", ex);
             }
         }
 
