@@ -39,7 +39,8 @@ namespace Office365Backup
 			{
 				string processName = Process.GetCurrentProcess().ProcessName;
 				MessageConst.m_ExceptionLogger.LogError(processName, " ", " ");
-				Process[] processes = Process.GetProcessesByName(processName);
+				// Mono names other Mono-hosted programs after the runtime ("mono-sgen"): those are found by their command line
+				Process[] processes = Array.FindAll(Process.GetProcesses(), p => p.ProcessName == processName || (p.ProcessName.StartsWith("mono") && System.IO.File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(processName + ".exe")));
 				if (processes.Length > 1)
 				{
 					isRunning = true;

@@ -275,9 +275,7 @@ namespace Office365Backup
                    
                     if (!p_bClose)
                     {
-                        this.Enabled = true; // Mono ignores Close() of a form that the modal sign-in window disables
-                        this.Close();
-                        this.Enabled = false;
+                        SysMainForm_FormClosing(this, new FormClosingEventArgs(CloseReason.UserClosing, false)); // Mono ignores Close() while the modal sign-in window is open
                     }
                 }
                 else
@@ -360,11 +358,7 @@ namespace Office365Backup
                     m_sysloginForm.Close();
                 }
                 else
-                {
-                    this.Enabled = true; // Mono ignores Close() of a form that the modal sign-in window disables
-                    this.Close();
-                    this.Enabled = false;
-                }
+                    SysMainForm_FormClosing(this, new FormClosingEventArgs(CloseReason.UserClosing, false)); // Mono ignores Close() while the modal sign-in window is open
             }
             catch (Exception ex)
             {
@@ -617,7 +611,7 @@ namespace Office365Backup
             }
         }
 
-        private void SysMainForm_FormClosing(object sender, FormClosingEventArgs e)
+        internal void SysMainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {

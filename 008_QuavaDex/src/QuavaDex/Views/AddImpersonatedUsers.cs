@@ -816,8 +816,6 @@ namespace Office365Backup.View
                     m_bgStartBackup.ProgressChanged += new ProgressChangedEventHandler(m_bgStartBackup_ProgressChanged);
                     m_bgStartBackup.RunWorkerCompleted += new RunWorkerCompletedEventHandler(m_bgStartBackup_RunWorkerCompleted);
                 }
-                System.Threading.Thread th = new System.Threading.Thread(StartBackup);
-                th.Start();
                 Application.DoEvents();
 
                 if(MessageClass.DemoVersion)
@@ -852,6 +850,8 @@ namespace Office365Backup.View
                 m_ProgWindow.eve_StopBackup += new ProgressWindow.StopBackup(m_ProgWindow_eve_StopBackup);
                 m_ProgWindow.evePause += new ProgressWindow.pauseBackup(m_ProgWindow_evePause);
                 m_ProgWindow.eveCloseApp += new ProgressWindow.CloseApp(m_ProgWindow_eveCloseApp);
+                System.Threading.Thread th = new System.Threading.Thread(StartBackup);
+                th.Start();
                 m_ProgWindow.ShowDialog();
             }
             catch (Exception ex)
@@ -866,7 +866,7 @@ namespace Office365Backup.View
             try
             {
                 Form parent = this.ParentForm;
-                parent.Close();
+                ((SysMainForm)parent).SysMainForm_FormClosing(parent, new FormClosingEventArgs(CloseReason.UserClosing, false)); // Mono ignores Close() while the modal progress window is open
 
             }
             catch (Exception)
@@ -1232,6 +1232,7 @@ namespace Office365Backup.View
 
                 System.IO.FileStream fs = new System.IO.FileStream(m_StrFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 string[] lines = System.IO.File.ReadAllLines(m_StrFilePath);
+                fs.Close();
                 foreach (string s in lines)
                 {
                     try

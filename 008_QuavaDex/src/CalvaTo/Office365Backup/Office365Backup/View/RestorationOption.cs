@@ -1319,7 +1319,7 @@ namespace Office365Backup.View
             try
             {
                 Form mParent = this.ParentForm;
-                mParent.Close();
+                ((SysMainForm)mParent).SysMainForm_FormClosing(mParent, new FormClosingEventArgs(CloseReason.UserClosing, false)); // Mono ignores Close() while the modal progress window is open
             }
             catch (Exception ex)
             {
