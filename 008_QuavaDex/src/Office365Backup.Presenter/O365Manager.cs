@@ -1029,7 +1029,7 @@ namespace Office365Backup.Presenter
                             }
                         }
 
-                        if (m_Counter > 0)
+                        if (m_Counter > 0 && !MessageClass.IsStop) // after a Stop the last user's completion has already been signalled
                         {
                             m_ObjResetEvent.WaitOne();
                             m_ObjResetEvent.Reset();

@@ -47,7 +47,7 @@ namespace Office365Backup.Model
         #region public members
 
         internal List<Folder> m_LstFolders = null;
-        internal List<string> m_FailureList = new List<string>();
+        internal List<string> m_FailureList = new List<string>() { "Folder,Subject," }; // header row: the report counts the rows after it
         internal OperationParam.WriterType m_BackupOptionEnum;
 
         internal int m_SelectedNamingIndex = -1;
@@ -1040,43 +1040,43 @@ namespace Office365Backup.Model
                         break;
                     case 2:         //SubeDD-MM-YY
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Date + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Year;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Day + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Year;
                         else
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Date + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Year;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Day + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Year;
                         
                         break;
                     case 3:         //SubeMM-DD-YY
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Date + p_ObjMail.ReceivedDateTime.Year;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Day + p_ObjMail.ReceivedDateTime.Year;
                         else
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Date + p_ObjMail.SentOn.Year;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Day + p_ObjMail.SentOn.Year;
 
                         break;
                     case 4:         //SubeYY-MM-DD
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Year + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Date;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.ReceivedDateTime.Year + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Day;
                         else
-                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Year + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Date;
+                        l_strRetMailFileName = strSubject + "_" + p_ObjMail.SentOn.Year + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Day;
 
                         break;
                     case 5:         //DD-MM-YY_Sub
 
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Date.ToString() + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Year+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Day.ToString() + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Year+"_"+ strSubject;
                         else
-                            l_strRetMailFileName = p_ObjMail.SentOn.Date.ToString() + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Year+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.SentOn.Day.ToString() + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Year+"_"+ strSubject;
                         break;
                     case 6:         //MM-DD-YY_Sub
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Month.ToString() + p_ObjMail.ReceivedDateTime.Date + p_ObjMail.ReceivedDateTime.Year+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Month.ToString() + p_ObjMail.ReceivedDateTime.Day + p_ObjMail.ReceivedDateTime.Year+"_"+ strSubject;
                         else
-                            l_strRetMailFileName = p_ObjMail.SentOn.Month.ToString() + p_ObjMail.SentOn.Date + p_ObjMail.SentOn.Year+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.SentOn.Month.ToString() + p_ObjMail.SentOn.Day + p_ObjMail.SentOn.Year+"_"+ strSubject;
                         break;
                     case 7:         //YY-MM-DD_Sub
                         if(p_ObjMail.ReceivedDateTime !=DateTime.MinValue)
-                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Year.ToString() + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Date+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.ReceivedDateTime.Year.ToString() + p_ObjMail.ReceivedDateTime.Month + p_ObjMail.ReceivedDateTime.Day+"_"+ strSubject;
                         else
-                            l_strRetMailFileName = p_ObjMail.SentOn.Year.ToString() + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Date+"_"+ strSubject;
+                            l_strRetMailFileName = p_ObjMail.SentOn.Year.ToString() + p_ObjMail.SentOn.Month + p_ObjMail.SentOn.Day+"_"+ strSubject;
                         break;
                     case 8:         //SubeS-D-M
                         if(null==strSubject && null==p_ObjMail.SenderEmailAddress && null == p_ObjMail.SenderName)

@@ -1051,7 +1051,7 @@ namespace Office365Backup.View
                 {
                     TreeNode nodesa = null;
                     nodesa = e.Node;
-                    nodesa.EndEdit(true);
+                    if (nodesa.IsEditing) nodesa.EndEdit(true); // Mono throws when no label edit is open
 
                     
                     if (m_ObjSysMainPresneter.m_PstFolderDict.ContainsKey(nodesa.Tag.ToString()))
@@ -1076,7 +1076,7 @@ namespace Office365Backup.View
                 {
                     TreeNode nodesb = null;
                     nodesb = e.Node;
-                    nodesb.EndEdit(true);
+                    if (nodesb.IsEditing) nodesb.EndEdit(true); // Mono throws when no label edit is open
                     
                     if (!m_ObjSysMainPresneter.m_PstFolderDict.ContainsKey(nodesb.Tag.ToString()))
                         m_ObjSysMainPresneter.m_PstFolderDict.Add(nodesb.Tag.ToString(), nodesb.Name);
