@@ -119,7 +119,10 @@ namespace ExchangeOnlineStandIn
             if (string.IsNullOrEmpty(p_objItem.Id))
                 p_objItem.Id = Guid.NewGuid().ToString("N");
             p_objItem.Folder = this;
-            p_objItem.ToXml().Save(ItemPath(p_objItem.Id));
+            // The whole document is made first, so an item the server refuses leaves no half-written file.
+            MemoryStream l_objBytes = new MemoryStream();
+            p_objItem.ToXml().Save(l_objBytes);
+            File.WriteAllBytes(ItemPath(p_objItem.Id), l_objBytes.ToArray());
             return p_objItem;
         }
 

@@ -4,11 +4,9 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using ExchangeOnlineStandIn;
 using TORTEZA.MailExaminerCommon;
-using TORTEZA.Office365Reader;
 using TORTEZA.Reader.Reader2.ICloudReader;
 using TORTEZA.SysMessagingItems;
 using Xunit;
@@ -57,6 +55,7 @@ namespace QuavaDex.Tests
             l_Inbox.SaveItem(l_Mail);
             l_Inbox.SaveItem(NewItem("IPM.Note", "Lunch", new DateTime(2024, 5, 10, 11, 1, 0)));
             l_Inbox.CreateChild("Projects", "IPF.Note").SaveItem(NewItem("IPM.Note", "Kick-off", new DateTime(2024, 6, 3, 8, 0, 0)));
+            l_Server.GetRoot(Other).FindChild("Inbox").SaveItem(NewItem("IPM.Note", "Other's mail", new DateTime(2024, 4, 1)));
             l_Root.FindChild("Deleted Items").SaveItem(NewItem("IPM.Note", "Old", new DateTime(2024, 5, 1)));
             ServerItem l_Meeting = NewItem("IPM.Appointment", "Team meeting", new DateTime(2024, 5, 1));
             l_Meeting.SetDate(PropertyNames.Start, new DateTime(2024, 5, 6, 10, 0, 0));
@@ -93,18 +92,23 @@ namespace QuavaDex.Tests
         }
 
         /// <summary>
-        /// Creates the reader as O365ReadingManager.InitializeReader does (by reflection, as ReaderManager), subscribes to its events and scans as
-        /// O365ReadingManager.scan does (own mailbox: the chosen folders; impersonation: the user list).
+        /// Creates the reader as O365ReadingManager.InitializeReader does (ReaderManager.GetReader on the DLL and class of XML/SYSReaderDLLPaths.xml),
+        /// subscribes to its events and scans as O365ReadingManager.scan does (own mailbox: the chosen folders; impersonation: the user list).
         /// </summary>
         private Reading Scan(string p_strUser, string p_strPassword, bool p_bImpersonation, List<string> p_UserList, DateTime p_dtFrom, DateTime p_dtTo, params string[] p_Folders)
+        {
+            return Scan(p_strUser, p_strPassword, p_bImpersonation, p_UserList, p_dtFrom, p_dtTo, true, p_Folders);
+        }
+
+        private Reading Scan(string p_strUser, string p_strPassword, bool p_bImpersonation, List<string> p_UserList, DateTime p_dtFrom, DateTime p_dtTo, bool p_bAllKinds, params string[] p_Folders)
         {
             O365CreateParams l_objParams = new O365CreateParams
             {
                 o365AdminID = p_strUser, O365AdminPassword = p_strPassword, userImpersonation = p_bImpersonation, o365UserList = p_UserList,
                 m_strDeSerialiseFilePath = m_strRoot, m_strDestinationPath = m_strRoot, m_IsDemoVersion = false
             };
-            ICloudReader l_objReader = (ICloudReader)Activator.CreateInstance(typeof(Office365Engine).Assembly.GetType("TORTEZA.Office365Reader.Office365MailReader"),
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { l_objParams, "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" }, null);
+            ICloudReader l_objReader = (ICloudReader)new TORTEZA.ReaderManager.ReaderManager().GetReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReaderOffice365.dll"),
+                "TORTEZA.Office365Reader.Office365MailReader", new object[] { l_objParams, "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" });
             Reading l_objReading = new Reading();
             l_objReader.eGetFolder += f => l_objReading.Folders.Add((Folder)f);
             l_objReader.eGetMailbox += m => l_objReading.Mailboxes.Add((Mailbox)m);
@@ -116,7 +120,7 @@ namespace QuavaDex.Tests
             DownloadParams l_objDownload = new DownloadParams
             {
                 m_objScanType = ScanType.Scan_All, m_objMode = Mode.MIGRATE, m_iNumOfThreadsInPool = 1, DownloadOnlyHeaders = false, IsDownloadAll_MAIL = true,
-                m_ObjScanObjectList = new CheckItemType { bChkAll = true, bCkhMail = true, bCkhCalendar = true, bCkhContact = true },
+                m_ObjScanObjectList = new CheckItemType { bChkAll = true, bCkhMail = true, bCkhCalendar = p_bAllKinds, bCkhContact = p_bAllKinds },
                 FromFilterDate = p_dtFrom.ToString(), ToFilterDate = p_dtTo.ToString()
             };
             if (!p_bImpersonation)
@@ -170,19 +174,25 @@ namespace QuavaDex.Tests
         }
 
         [Fact]
-        public void DateFilter_KeepsOnlyItemsReceivedInTheRange()
+        public void DateFilterAndItemKinds_KeepOnlyTheChosenItems()
         {
-            Reading l_objReading = Scan(User, "pw1", false, null, new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), "Inbox", "Inbox\\Projects");
-
+            Reading l_objReading = Scan(User, "pw1", false, null, new DateTime(2024, 4, 30), new DateTime(2024, 5, 31), "Inbox", "Inbox\\Projects", "Calendar");
             Assert.Equal("Lunch", Assert.Single(l_objReading.Mails).Subject);
+            Assert.Equal("Team meeting", Assert.Single(l_objReading.Appointments).Subject);
+
+            l_objReading = Scan(User, "pw1", false, null, new DateTime(2024, 4, 30), new DateTime(2024, 5, 31), false, "Inbox", "Calendar", "Contacts");
+            Assert.Equal("Lunch", Assert.Single(l_objReading.Mails).Subject);
+            Assert.Empty(l_objReading.Appointments);
+            Assert.Empty(l_objReading.Contacts);
         }
 
         [Fact]
         public void Impersonation_ReadsOtherMailboxesOnlyWithTheRight()
         {
-            Reading l_objAdmin = Scan(Admin, "adminpw", true, new List<string> { User, "nobody@contoso.test" }, DateTime.MinValue, DateTime.MaxValue);
-            Assert.Equal(4, l_objAdmin.Mails.Count);
-            Assert.Equal(User, Assert.Single(l_objAdmin.Mailboxes).m_strMailboxName);
+            Reading l_objAdmin = Scan(Admin, "adminpw", true, new List<string> { User, Other, "nobody@contoso.test" }, DateTime.MinValue, DateTime.MaxValue);
+            Assert.Equal(5, l_objAdmin.Mails.Count);
+            Assert.Equal("Other's mail", Assert.Single(l_objAdmin.Mails, m => m.FolderPath.Contains(Other)).Subject);
+            Assert.Equal(new[] { Other, User }, l_objAdmin.Mailboxes.Select(m => m.m_strMailboxName).OrderBy(s => s));
             Assert.Equal((int)ErrorCode_Messages.ERROR_INVALID_USERNAMEORPASSWORD, l_objAdmin.Completions.Single(c => c.UserName == "nobody@contoso.test").ErrorCode);
 
             Reading l_objNoRight = Scan(Other, "pw2", true, new List<string> { User }, DateTime.MinValue, DateTime.MaxValue);
