@@ -674,6 +674,7 @@ namespace Office365Backup.Presenter
 				var fs = new FileStream(myFilepath, System.IO.FileMode.Open, FileAccess.Read);
 
 				string[] mylines = File.ReadAllLines(myFilepath);
+				fs.Close();
 				if (myDgrid.Rows.Count > 0)
 				{
 					myDgrid.Rows.Clear();
