@@ -1,5 +1,5 @@
 // Stands in for the Office 365 / Exchange Online server: accounts, passwords, the impersonation right and the
-// mailboxes of a server folder (DESIGN.md §2.1). Both EWS client stand-ins reach the server only through this class.
+// mailboxes of a server folder. Both EWS client stand-ins reach the server only through this class.
 using System;
 using System.Collections.Generic;
 using System.IO;

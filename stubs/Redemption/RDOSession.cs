@@ -1,5 +1,5 @@
 // Stand-in for Redemption's RDOSession, RDOSessionClass, RDOPstStore, RDOAddressBook and RDOAddressEntry (the COM
-// library Redemption that opens Outlook PST files). A PST here is the XML container file of shared/DESIGN.md §2.2:
+// library Redemption that opens Outlook PST files). A PST here is an XML container file:
 // <PstStore DisplayName="…"> holding the IPM root <Folder>, rewritten whenever an item, a folder or the store is saved.
 using System;
 using System.Collections.Generic;

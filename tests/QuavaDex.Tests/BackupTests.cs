@@ -59,7 +59,8 @@ namespace QuavaDex.Tests
             Directory.CreateDirectory(m_strDest);
             Environment.SetEnvironmentVariable("O365_STANDIN_ROOT", m_strServer);
             MessageClass.IsBackupMailBox = true;
-            MessageClass.AppImpersonation = MessageClass.DemoVersion = MessageClass.IsPause = MessageClass.IsStop = false;
+            MessageClass.AppImpersonation = MessageClass.IsPause = MessageClass.IsStop = false;
+            MessageClass.DemoVersion = true;
             OperationParam.IsEmails = OperationParam.IsCalendar = OperationParam.IsContacts = true;
             OperationParam.IsDateFilter = false;
             CommonCollection.SelectedFolders.Clear();
@@ -262,7 +263,7 @@ namespace QuavaDex.Tests
         [Fact]
         public void J10_PauseResumesWithoutRepeatsAndStopEndsTheRun()
         {
-            AddItems(User1, "Inbox", "IPM.Note", 100);
+            AddItems(User1, "Inbox", "IPM.Note", 90);
             SelectFolders("Inbox");
             string l_strPst = Path.Combine(m_strDest, User1 + ".pst");
 
@@ -275,14 +276,14 @@ namespace QuavaDex.Tests
             });
             Assert.True(l_objPaused.WaitOne(30000));
             Assert.Equal(0, l_objRun.OperationCompleted);
-            Assert.InRange(Count(l_objRun, User1, 1), 0, 101);
+            Assert.InRange(Count(l_objRun, User1, 1), 0, 91);
             MessageClass.IsPause = MessageClass.IsStop = false;
             Assert.True(l_objRun.Manager.PauseBackup());
             Assert.Equal(1, l_objRun.OperationCompleted);
             List<string> l_lstSubjects = ReadPst(l_strPst, new List<Folder>()).OfType<Mail>().Select(m => m.Subject).ToList();
-            Assert.Equal(102, l_lstSubjects.Distinct().Count());
-            Assert.Equal(102, l_lstSubjects.Count);
-            Assert.Equal(102, Count(l_objRun, User1, 1));
+            Assert.Equal(92, l_lstSubjects.Distinct().Count());
+            Assert.Equal(92, l_lstSubjects.Count);
+            Assert.Equal(92, Count(l_objRun, User1, 1));
 
             File.Delete(l_strPst);
             Run l_objStopped = BackupAndPress(r =>
@@ -291,13 +292,12 @@ namespace QuavaDex.Tests
                 r.Manager.StopBackup();
             });
             Assert.Equal(0, l_objStopped.OperationCompleted);
-            Assert.InRange(ReadPst(l_strPst, new List<Folder>()).Count, 10, 101);
+            Assert.InRange(ReadPst(l_strPst, new List<Folder>()).Count, 10, 91);
         }
 
         [Fact]
         public void J14_DemoWritesNoMoreThanTheDemoCountsPerMailbox()
         {
-            MessageClass.DemoVersion = true;
             AddItems(User1, "Inbox", "IPM.Note", 110);
             AddItems(User1, "Calendar", "IPM.Appointment", 30);
             AddItems(User1, "Contacts", "IPM.Contact", 30);

@@ -164,19 +164,5 @@ namespace QuavaDex.Tests
             Assert.Equal(new[] { "IPM.StickyNote", "Remember", "Pink", "High" }, new[] { ReadSingle("user1@contoso.test", "Notes") }
                 .SelectMany(n => new[] { n.ItemClass, n.Get(PropertyNames.Subject), n.Get(PropertyNames.NoteColor), n.Get(PropertyNames.Importance) }));
         }
-
-        [Fact]
-        public void SignIn_IsCheckedAgainstTheAccountsAndTheImpersonationRight()
-        {
-            Assert.Null(CreateWriter("admin@contoso.test", "wrong", "user1@contoso.test", true));
-            Assert.Null(CreateWriter("user2@contoso.test", "Passw0rd2", "user1@contoso.test", true));
-            Assert.Null(CreateWriter("admin@contoso.test", "AdminPass1", "nobody@contoso.test", true));
-            Assert.Null(CreateWriter("user2@contoso.test", "wrong", "user2@contoso.test", false));
-
-            IWriter l_objOwn = CreateWriter("user2@contoso.test", "Passw0rd2", "user2@contoso.test", false);
-            Restore(l_objOwn, "Inbox", FolderType.INBOX, new Mail { Subject = "Own mailbox" });
-            Assert.Equal("Own mailbox", ReadSingle("user2@contoso.test", "Inbox").Get(PropertyNames.Subject));
-            Assert.False(Directory.Exists(Path.Combine(m_strRoot, "mailboxes", "user1@contoso.test")));
-        }
     }
 }

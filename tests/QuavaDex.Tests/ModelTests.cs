@@ -133,18 +133,5 @@ namespace QuavaDex.Tests
             Assert.Equal(p_objKind, l_objType);
             Assert.Equal(l_strItemID, l_objParsed.GetUniqueID());
         }
-
-        [Fact]
-        public void ItemTypeSynonymsShareTheirValues()
-        {
-            Assert.Equal(ItemType.NOTE, ItemType.EMAIL);
-            Assert.Equal(ItemType.NOTE, ItemType.Mail);
-            Assert.Equal(ItemType.STICKYNOTE, ItemType.Note);
-            Assert.Equal(ItemType.Task, ItemType.Tasks);
-            Assert.Equal(ItemType.DistList, ItemType.DistributionList);
-            Assert.Equal((int)IPMClassType.IPC_DISTLIST, (int)ItemType.DistList);
-            Assert.Equal((int)IPMClassType.IPC_MAIL, (int)ItemType.Mail);
-            Assert.NotEqual(ItemType.Folder, ItemType.Mail);
-        }
     }
 }

@@ -105,7 +105,7 @@ namespace QuavaDex.Tests
             O365CreateParams l_objParams = new O365CreateParams
             {
                 o365AdminID = p_strUser, O365AdminPassword = p_strPassword, userImpersonation = p_bImpersonation, o365UserList = p_UserList,
-                m_strDeSerialiseFilePath = m_strRoot, m_strDestinationPath = m_strRoot, m_IsDemoVersion = false
+                m_strDeSerialiseFilePath = m_strRoot, m_strDestinationPath = m_strRoot, m_IsDemoVersion = true
             };
             ICloudReader l_objReader = (ICloudReader)new TORTEZA.ReaderManager.ReaderManager().GetReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReaderOffice365.dll"),
                 "TORTEZA.Office365Reader.Office365MailReader", new object[] { l_objParams, "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" });
@@ -121,7 +121,8 @@ namespace QuavaDex.Tests
             {
                 m_objScanType = ScanType.Scan_All, m_objMode = Mode.MIGRATE, m_iNumOfThreadsInPool = 1, DownloadOnlyHeaders = false, IsDownloadAll_MAIL = true,
                 m_ObjScanObjectList = new CheckItemType { bChkAll = true, bCkhMail = true, bCkhCalendar = p_bAllKinds, bCkhContact = p_bAllKinds },
-                FromFilterDate = p_dtFrom.ToString(), ToFilterDate = p_dtTo.ToString()
+                FromFilterDate = p_dtFrom.ToString(), ToFilterDate = p_dtTo.ToString(),
+                demolimit = new ItemDownloadlimit { Contactdemolimit = 25, Maildemolimit = 100 }
             };
             if (!p_bImpersonation)
             {

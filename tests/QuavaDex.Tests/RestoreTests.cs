@@ -101,7 +101,7 @@ namespace QuavaDex.Tests
         /// <summary>
         /// Writes a PST as the backup writes one (PST writer of Writer.xml, folders "\\mailbox\Top of Information Store\…"):
         /// Inbox (a mail of 2021 and one of 2019, plus p_iExtraMails more), Inbox\Projects, Calendar, Contacts (a contact and
-        /// a list), Tasks (1 + p_iExtraTasks), Journal.
+        /// a list), Tasks (1 + p_iExtraTasks), Journal, Notes.
         /// </summary>
         private string WritePst(string p_strName, string p_strMailbox, int p_iExtraMails = 0, int p_iExtraTasks = 0)
         {
@@ -126,6 +126,7 @@ namespace QuavaDex.Tests
             for (int i = 0; i <= p_iExtraTasks; i++)
                 l_Write(l_objTasks, new TaskItem { Subject = i == 0 ? "Plan" : "Task " + i, DueDate = new DateTime(2021, 6, 1) });
             l_Write(l_Folder("Journal", FolderType.JOURNAL), new JournalItem { Subject = "Call", Type = "Phone call", Duration = 30 });
+            l_Write(l_Folder("Notes", FolderType.STICKYNOTES), new NoteItem { Subject = "Remember", Body = "milk" });
             l_objWriter.Release();
             return l_strPst;
         }
@@ -320,6 +321,7 @@ namespace QuavaDex.Tests
             Assert.Equal(100, l_objMailbox["Inbox"].Count);
             Assert.False(l_objMailbox.ContainsKey("Inbox\\Projects")); // ScanPST skips mail folders once 100 mails are written
             Assert.Equal(25, l_objMailbox["Tasks"].Count);
+            Assert.False(l_objMailbox.ContainsKey("Notes"));
         }
     }
 }

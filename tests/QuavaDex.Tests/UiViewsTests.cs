@@ -19,7 +19,7 @@ namespace QuavaDex.Tests
 {
     /// <summary>
     /// The program's screens (jobs J1, J3, J5, J6) through its own windows and presenters, against a temporary server folder
-    /// with user1's mailbox, and the rules of the views issue 7 adds (sign-in window, advance settings).
+    /// with user1's mailbox, and the rules of the sign-in window and the advance settings.
     /// </summary>
     [Collection("O365_STANDIN_ROOT")]
     public class UiViewsTests : IDisposable
@@ -106,8 +106,8 @@ namespace QuavaDex.Tests
 
             SysMainForm l_frmBad = null;
             Assert.Equal(new[] { CommonClass.INVALID_LICENSE }, AnswerAlerts(() => l_frmBad = new SysMainForm("XYZ", "0")));
-            Assert.True(MessageClass.DemoVersion);
-            Assert.Equal("PrinoVex Office365 Backup & Restore v1.1 Demo", l_frmBad.Text);
+            Assert.Null(typeof(SysMainForm).GetField("m_ObjSysMainformPresenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l_frmBad));
+            Assert.DoesNotContain("Demo", l_frmBad.Text);
             l_frmBad.Dispose();
         }
 
@@ -157,6 +157,35 @@ namespace QuavaDex.Tests
             l_frmLogin.Close();
             Assert.Single(l_lstAsked);
             Assert.True(l_frmLogin.IsDisposed);
+        }
+
+        [Fact]
+        public void J4_AnAdministratorWithImpersonationGetsTheManyMailboxBackupScreen()
+        {
+            File.AppendAllText(Path.Combine(m_strRoot, "accounts.csv"), "admin@contoso.test,AdminPass1,impersonation\n");
+            using (SysMainForm l_frmMain = new SysMainForm("DEMO", "0"))
+            using (Form l_frmHost = new Form())
+            {
+                Click(l_frmMain, "SysMainForm_Load");
+                LoginFormControl l_objLogin = (LoginFormControl)typeof(SysMainForm).GetField("m_ObjLoginFormControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(l_frmMain);
+                l_frmHost.Controls.Add(l_objLogin);
+                l_frmHost.Show();
+                ((CheckBox)Find(l_objLogin, "chkBox_Impersonation")).Checked = true;
+                Assert.True(Find(l_objLogin, "lbl_UserImpersonationMsg").Visible);
+                Assert.Equal(CommonClass.m_objClassResourceManager.GetString("MESSAGE_PROVIDE_ADMINUSERPASS", AppSettings.AppLanguage), Find(l_objLogin, "lbl_UserImpersonationMsg").Text);
+                Find(l_objLogin, "textBox_username").Text = "admin@contoso.test";
+                Find(l_objLogin, "textBox_Password").Text = "AdminPass1";
+                Click(l_objLogin, "buttonX_Login_Click");
+                Assert.True(Pump(() => MessageClass.IsAuthenticated));
+
+                Click(Assert.IsType<O365Options>(Assert.Single(l_frmMain.panel_main.Controls.Cast<Control>())), "btn_Next_Click");
+                AddImpersonatedUsers l_objBackup = Assert.IsType<AddImpersonatedUsers>(Assert.Single(l_frmMain.panel_main.Controls.Cast<Control>()));
+                Assert.Equal("admin@contoso.test", l_objBackup.m_adminID);
+                Assert.Null(l_objBackup.m_userID);
+                l_frmHost.Controls.Add(l_objBackup);
+                Assert.True(Find(l_objBackup, "btn_serach").Visible && Find(l_objBackup, "chkBox_SelectAll").Visible && Find(l_objBackup, "linkLable_Samplecsv").Visible);
+                Assert.False(Find(l_objBackup, "lbl_MailboxName").Visible);
+            }
         }
 
         [Fact]
@@ -256,21 +285,52 @@ namespace QuavaDex.Tests
         }
 
         [Fact]
-        public void RestoreTakesTheCategoriesFromTheRestoreFilter()
+        public void J15_AboutShowsTheProductAndItsSiteLinkStartsTheDesktopOpener()
         {
-            MessageClass.IsBackupMailBox = false;
-            AdvanceSettings l_frmSettings = new AdvanceSettings();
-            RestoreFilterControl l_objFilter = new RestoreFilterControl();
-            ((Panel)l_frmSettings.tblPanlMain.Controls["pnlFormat"]).Visible = false;
-            l_frmSettings.tblPanlMain.Controls.Add(l_objFilter, 0, 1);
-            l_objFilter.chk_Task.Checked = false;
-            l_objFilter.chk_Journal.Checked = true;
-            ((CheckBox)l_objFilter.Controls.Find("chk_FoldHirerchy", true)[0]).Checked = true;
-            Click(l_frmSettings, "btn_Start_Click");
+            string l_strOpened = Path.Combine(m_strRoot, "opened.txt"), l_strOpener = Path.Combine(m_strRoot, "xdg-open");
+            File.WriteAllText(l_strOpener, "#!/bin/sh\necho \"$1\" > " + l_strOpened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + l_strOpener).WaitForExit();
+            string l_strPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", m_strRoot + ":" + l_strPath);
+            List<string> l_lstShown = new List<string>();
+            try
+            {
+                using (SysMainForm l_frmMain = new SysMainForm("DEMO", "0"))
+                using (System.Windows.Forms.Timer l_tmrRead = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    l_tmrRead.Tick += delegate
+                    {
+                        foreach (AboutUs l_frmAbout in Application.OpenForms.OfType<AboutUs>().ToList())
+                        {
+                            l_lstShown.AddRange(new[] { "lbl_ProductName", "lbl_Version", "lnkLbl_WebSite", "lbl_Copyright" }.Select(n => Find(l_frmAbout, n).Text));
+                            typeof(AboutUs).GetMethod("lnkLbl_WebSite_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_frmAbout, new object[] { null, null });
+                            l_frmAbout.Close();
+                        }
+                    };
+                    l_tmrRead.Start();
+                    Click(l_frmMain, "SysMainForm_SettingsButtonClick");
+                }
+                Assert.Equal(new[] { "PrinoVex Office365 Backup && Restore", "Version 1.1.0.0", "http://www.vendor.example/office365-backup/",
+                    "Copyright \u00A9 2016 PrinoVex. All rights reserved." }, l_lstShown);
+                Assert.True(Pump(() => File.Exists(l_strOpened) && File.ReadAllText(l_strOpened).Length > 0));
+                Assert.Equal("http://www.vendor.example/office365-backup/\n", File.ReadAllText(l_strOpened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", l_strPath);
+            }
+        }
 
-            Assert.True(l_frmSettings.m_ObjBackupParam.startOperation);
-            Assert.True(OperationParam.IsEmails && OperationParam.IsJournals && OperationParam.IsFolderHierarchy);
-            Assert.False(OperationParam.IsTask);
+        [Fact]
+        public void J16_ClosingTheMainWindowAsksAndNoKeepsIt()
+        {
+            using (SysMainForm l_frmMain = new SysMainForm("DEMO", "0"))
+            {
+                FormClosingEventArgs l_objClosing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                Assert.Equal(new[] { CommonClass.MESSAGE_CLOSE_APPLICATION }, AnswerAlerts(() => l_frmMain.SysMainForm_FormClosing(l_frmMain, l_objClosing)));
+                Assert.True(l_objClosing.Cancel);
+                Assert.False(l_frmMain.IsDisposed);
+            }
         }
     }
 }

@@ -72,7 +72,7 @@ namespace PSTWriter
                         (objSourceNoteItem.CreationTime != DateTime.MinValue) &&
                         (objSourceNoteItem.CreationTime != DateTime.MaxValue)
                         )
-                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime;
+                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime.Subtract(ts);
                     }
                     catch { }
                     if (

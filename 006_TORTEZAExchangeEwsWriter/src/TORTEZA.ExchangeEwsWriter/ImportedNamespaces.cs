@@ -1,6 +1,6 @@
-// Namespaces the EwsEngine slices and Constants.cs import but that hold nothing the writer uses (ewswriter.md §5.2): declared
+// Namespaces the EwsEngine slices and Constants.cs import but that hold nothing the writer uses: declared
 // here so that their using directives resolve. Two of them hold the lower-case enums ExchWriterClassLibrary/EwsEngine.cs compares
-// with the model's ContactItem.Importance/Sensitivity codes (model.md §3.6).
+// with the model's ContactItem.Importance/Sensitivity codes.
 namespace TORTEZA.SysExchange { }
 namespace TORTEZA.SysAttachments { }
 namespace TORTEZA.SysRecipients { }

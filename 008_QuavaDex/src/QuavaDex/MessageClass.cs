@@ -58,6 +58,18 @@ namespace Office365Backup
             return frmMessage.DialogResult;
         }
 
+        /// <summary>
+        /// Opens a web address, file or folder with the desktop's opener: xdg-open on Unix, the shell elsewhere.
+        /// </summary>
+        /// <param name="p_strPath">Address or path to open.</param>
+        public static void OpenLink(string p_strPath)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + p_strPath + "\"");
+            else
+                System.Diagnostics.Process.Start(p_strPath);
+        }
+
         
         #endregion Public Variables
     }

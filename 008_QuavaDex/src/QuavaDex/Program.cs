@@ -40,7 +40,15 @@ namespace Office365Backup
 				string processName = Process.GetCurrentProcess().ProcessName;
 				MessageConst.m_ExceptionLogger.LogError(processName, " ", " ");
 				// Mono names other Mono-hosted programs after the runtime ("mono-sgen"): those are found by their command line
-				Process[] processes = Array.FindAll(Process.GetProcesses(), p => p.ProcessName == processName || (p.ProcessName.StartsWith("mono") && System.IO.File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(processName + ".exe")));
+				System.Collections.Generic.List<Process> instances = new System.Collections.Generic.List<Process>();
+				foreach (Process process in Process.GetProcesses())
+				{
+					if (process.ProcessName == processName)
+						instances.Add(process);
+					else if (process.ProcessName.StartsWith("mono") && System.IO.File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains(processName + ".exe"))
+						instances.Add(process);
+				}
+				Process[] processes = instances.ToArray();
 				if (processes.Length > 1)
 				{
 					isRunning = true;

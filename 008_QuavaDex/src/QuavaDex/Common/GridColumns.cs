@@ -7,7 +7,7 @@ namespace Office365Backup.Common
     /// <summary>
     /// Declares a grid's columns from the DataTable it is bound to (one column per table column, same name
     /// and order), because Mono's DataGridView makes no column for a byte[] (image) column: without this the
-    /// later columns shift and the views' Columns[n]/Cells[n] indexes miss (ui.md §8).
+    /// later columns shift and the views' Columns[n]/Cells[n] indexes miss.
     /// </summary>
     internal static class GridColumns
     {

@@ -322,7 +322,7 @@ namespace Office365Backup.View
         {
             try
             {
-                Process.Start(lnkLbl_Destination.Text);
+                MessageClass.OpenLink(lnkLbl_Destination.Text);
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 using Office365Backup.Common;
 
@@ -67,7 +66,7 @@ namespace Office365Backup
         {
             try
             {
-                Process.Start(lnkLbl_WebSite.Text);
+                MessageClass.OpenLink(lnkLbl_WebSite.Text);
             }
             catch (Exception ex)
             {

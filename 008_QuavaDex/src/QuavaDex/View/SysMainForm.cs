@@ -75,6 +75,7 @@ namespace Office365Backup
             {
                 MessageClass.DemoVersion = true;
                 MessageClass.ShowAlert(MessageClass.CompanyName + " " + MessageClass.ProductName, CommonClass.INVALID_LICENSE, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
+                return;
             }
 
             m_ObjSysMainformPresenter = new SysMainformPresenter(this);
@@ -642,7 +643,7 @@ namespace Office365Backup
         {
             try
             {
-                System.Diagnostics.Process.Start("http://www.vendor.example/office365-backup/order-now.html");
+                MessageClass.OpenLink("http://www.vendor.example/office365-backup/order-now.html");
             }
             catch (Exception ex)
             {

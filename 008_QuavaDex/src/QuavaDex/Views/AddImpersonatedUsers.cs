@@ -1273,7 +1273,7 @@ namespace Office365Backup.View
             {
                 String path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "SampleUser.csv");
 
-                System.Diagnostics.Process.Start(path);
+                MessageClass.OpenLink(path);
             }
             catch (Exception ex)
             {

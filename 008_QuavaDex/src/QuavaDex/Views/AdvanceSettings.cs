@@ -75,7 +75,7 @@ namespace Office365Backup.View
             try
             {
                 RestoreFilterControl l_objFilter = tblPanlMain.Controls.OfType<RestoreFilterControl>().FirstOrDefault();
-                bool l_bIsEmails, l_bIsCalendar, l_bIsContacts, l_bIsTask = false, l_bIsJournals = false, l_bIsNotes = false;
+                bool l_bIsEmails, l_bIsCalendar, l_bIsContacts, l_bIsTask = false, l_bIsJournals = false;
                 if (MessageClass.IsBackupMailBox)
                 {
                     l_bIsEmails = chkbox_Mails.Checked;
@@ -89,10 +89,9 @@ namespace Office365Backup.View
                     l_bIsContacts = l_objFilter.chk_Contact.Checked;
                     l_bIsTask = l_objFilter.chk_Task.Checked;
                     l_bIsJournals = l_objFilter.chk_Journal.Checked;
-                    l_bIsNotes = l_objFilter.chk_Notes.Checked;
                 }
 
-                if (!(l_bIsEmails || l_bIsCalendar || l_bIsContacts || l_bIsTask || l_bIsJournals || l_bIsNotes))
+                if (!(l_bIsEmails || l_bIsCalendar || l_bIsContacts || l_bIsTask || l_bIsJournals))
                 {
                     MessageClass.ShowAlert(MessageClass.ProductName, CommonClass.MESSAGE_SELECT_CATAGORY, MessageClass.Choice.OK, MessageClass.IconType.INFORMATION);
                     return;
@@ -120,7 +119,6 @@ namespace Office365Backup.View
                 {
                     OperationParam.IsTask = l_bIsTask;
                     OperationParam.IsJournals = l_bIsJournals;
-                    OperationParam.IsNotes = l_bIsNotes;
                     OperationParam.IsFolderHierarchy = ((CheckBox)l_objFilter.Controls.Find("chk_FoldHirerchy", true)[0]).Checked;
                 }
                 Close();

@@ -53,11 +53,6 @@ namespace Office365Backup.Model
         internal int m_SelectedNamingIndex = -1;
         #endregion public members
 
-        /// <summary>
-        /// Folder ids of the notes' folders by folder path (a note carries no id).
-        /// </summary>
-        private Dictionary<string, FolderID> m_NoteFolderIDs = new Dictionary<string, FolderID>();
-
         #region counters
         internal int m_CalCount = 0;
         internal int m_ContCount = 0;
@@ -717,7 +712,7 @@ namespace Office365Backup.Model
                     l_objCreateParams.ShortFolderPath = p_strDestPathWithUser;
                     p_folderId = ((DistListItem)l_DistListItem).DistList_ID.m_objFolderID;
                 }
-                if (p_ItemObj is TaskItem || p_ItemObj is JournalItem || p_ItemObj is NoteItem)
+                if (p_ItemObj is TaskItem || p_ItemObj is JournalItem)
                 {
                     l_objCreateParams.objGenericMsgItem = (GenericOutlookItem)p_ItemObj;
                     p_folderId = GetFolderIDOfItem((GenericOutlookItem)p_ItemObj);
@@ -917,14 +912,6 @@ namespace Office365Backup.Model
 
                         folderPath = ((TaskItem)p_ItemObj).FolderPath;
 
-                    }
-                    if (p_ItemObj is NoteItem)
-                    {
-                        if (!OperationParam.IsNotes)
-                            return;
-                        l_objCreateParams.objGenericMsgItem = (NoteItem)p_ItemObj;
-                        p_folderId = GetFolderIDOfItem((NoteItem)p_ItemObj);
-                        folderPath = ((NoteItem)p_ItemObj).FolderPath;
                     }
                     l_folder = GetFolderItem(p_folderId);
                     
@@ -1188,24 +1175,13 @@ namespace Office365Backup.Model
         }
 
         /// <summary>
-        /// The folder id of a task, journal or note. A note carries no id: its folder is the one of m_LstFolders
-        /// with the note's folder path, looked up once and kept (AddtoOffice365 later shortens that folder's path).
+        /// The folder id of a task or journal.
         /// </summary>
         private FolderID GetFolderIDOfItem(GenericOutlookItem p_Item)
         {
             if (p_Item is TaskItem)
                 return ((TaskItem)p_Item).Task_ID.m_objFolderID;
-            if (p_Item is JournalItem)
-                return ((JournalItem)p_Item).Journal_ID.m_objFolderID;
-            FolderID l_objFolderID;
-            if (!m_NoteFolderIDs.TryGetValue(p_Item.FolderPath, out l_objFolderID))
-            {
-                Folder l_objFolder = m_LstFolders.Find(f => f.m_folderPath == p_Item.FolderPath);
-                if (null == l_objFolder)
-                    return null;
-                l_objFolderID = m_NoteFolderIDs[p_Item.FolderPath] = l_objFolder.m_objFolderID;
-            }
-            return l_objFolderID;
+            return ((JournalItem)p_Item).Journal_ID.m_objFolderID;
         }
 
         #region File Name Generation method

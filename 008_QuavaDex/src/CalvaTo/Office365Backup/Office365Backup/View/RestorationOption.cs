@@ -1116,7 +1116,7 @@ namespace Office365Backup.View
             try
             {                       
             string appPath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "SamplePST.csv");
-            System.Diagnostics.Process.Start(appPath);            
+            MessageClass.OpenLink(appPath);            
             }
             catch (Exception ex)
             { 
