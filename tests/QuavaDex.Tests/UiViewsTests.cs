@@ -73,24 +73,30 @@ namespace QuavaDex.Tests
             return p_funDone();
         }
 
-        /// <summary>Runs p_action, answering every alert it shows; returns the alerts' texts.</summary>
-        private static List<string> AnswerAlerts(Action p_action)
+        /// <summary>Runs p_action, closing every window of type TForm it shows once p_read has read it; returns what was read.</summary>
+        private static List<string> CloseShown<TForm>(Action p_action, Func<TForm, IEnumerable<string>> p_read) where TForm : Form
         {
-            List<string> l_lstMessages = new List<string>();
+            List<string> l_lstRead = new List<string>();
             using (System.Windows.Forms.Timer l_tmrAnswer = new System.Windows.Forms.Timer { Interval = 50 })
             {
                 l_tmrAnswer.Tick += delegate
                 {
-                    foreach (AlertMessage l_frmAlert in Application.OpenForms.OfType<AlertMessage>().ToList())
+                    foreach (TForm l_frmShown in Application.OpenForms.OfType<TForm>().ToList())
                     {
-                        l_lstMessages.Add(Find(l_frmAlert, "lblX_Message").Text);
-                        l_frmAlert.Close();
+                        l_lstRead.AddRange(p_read(l_frmShown));
+                        l_frmShown.Close();
                     }
                 };
                 l_tmrAnswer.Start();
                 p_action();
             }
-            return l_lstMessages;
+            return l_lstRead;
+        }
+
+        /// <summary>Runs p_action, answering every alert it shows; returns the alerts' texts.</summary>
+        private static List<string> AnswerAlerts(Action p_action)
+        {
+            return CloseShown<AlertMessage>(p_action, f => new[] { Find(f, "lblX_Message").Text });
         }
         #endregion
 
@@ -292,24 +298,16 @@ namespace QuavaDex.Tests
             System.Diagnostics.Process.Start("chmod", "+x " + l_strOpener).WaitForExit();
             string l_strPath = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", m_strRoot + ":" + l_strPath);
-            List<string> l_lstShown = new List<string>();
+            List<string> l_lstShown;
             try
             {
                 using (SysMainForm l_frmMain = new SysMainForm("DEMO", "0"))
-                using (System.Windows.Forms.Timer l_tmrRead = new System.Windows.Forms.Timer { Interval = 50 })
-                {
-                    l_tmrRead.Tick += delegate
+                    l_lstShown = CloseShown<AboutUs>(() => Click(l_frmMain, "SysMainForm_SettingsButtonClick"), f =>
                     {
-                        foreach (AboutUs l_frmAbout in Application.OpenForms.OfType<AboutUs>().ToList())
-                        {
-                            l_lstShown.AddRange(new[] { "lbl_ProductName", "lbl_Version", "lnkLbl_WebSite", "lbl_Copyright" }.Select(n => Find(l_frmAbout, n).Text));
-                            typeof(AboutUs).GetMethod("lnkLbl_WebSite_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l_frmAbout, new object[] { null, null });
-                            l_frmAbout.Close();
-                        }
-                    };
-                    l_tmrRead.Start();
-                    Click(l_frmMain, "SysMainForm_SettingsButtonClick");
-                }
+                        List<string> l_lstTexts = new[] { "lbl_ProductName", "lbl_Version", "lnkLbl_WebSite", "lbl_Copyright" }.Select(n => Find(f, n).Text).ToList();
+                        typeof(AboutUs).GetMethod("lnkLbl_WebSite_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, null });
+                        return l_lstTexts;
+                    });
                 Assert.Equal(new[] { "PrinoVex Office365 Backup && Restore", "Version 1.1.0.0", "http://www.vendor.example/office365-backup/",
                     "Copyright \u00A9 2016 PrinoVex. All rights reserved." }, l_lstShown);
                 Assert.True(Pump(() => File.Exists(l_strOpened) && File.ReadAllText(l_strOpened).Length > 0));
