@@ -347,7 +347,8 @@ namespace PrinoVex.Recovery.Email
         // With the mail date filter, a mail passes when it was received (else sent) within the range.
         private static bool PassesDateFilter(RDOMail p_objItem, FilterOption p_objFilter)
         {
-            if (p_objFilter == null || !p_objFilter.bIsEmailFilter || p_objItem.GetType() != typeof(RDOMail))
+            if (p_objFilter == null || !p_objFilter.bIsEmailFilter || p_objItem is RDOAppointmentItem || p_objItem is RDOContactItem ||
+                p_objItem is RDODistListItem || p_objItem is RDOJournalItem || p_objItem is RDONoteItem || p_objItem is RDOTaskItem)
                 return true;
             DateTime l_dtDate = p_objItem.ReceivedTime >= s_dtNoDate ? p_objItem.SentOn : p_objItem.ReceivedTime;
             return l_dtDate < s_dtNoDate && l_dtDate >= p_objFilter.ObjDateMailFrom && l_dtDate <= p_objFilter.ObjDateMailTo;
