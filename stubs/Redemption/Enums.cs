@@ -78,7 +78,6 @@ namespace Redemption
     {
         rekEndDate = 0,
         rekOccurrences = 1,
-        rdoOccurrences = 1,
         rekNoEndDate = 2
     }
 

@@ -243,7 +243,7 @@ namespace PSTWriter
                                                     {
                                                         if (objRecurrence.DailyRecurrence.EndBy)
                                                         {
-                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rdoOccurrences;
+                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rekEndDate;
                                                             if (objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
                                                                 objPattern.PatternEndDate = objRecurrence.RecurrenceEndDate;
                                                         }
@@ -272,7 +272,7 @@ namespace PSTWriter
                                                     {
                                                         if (objRecurrence.WeeklyRecurrence.EndBy)
                                                         {
-                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rdoOccurrences;
+                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rekEndDate;
                                                             if (objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
                                                                 objPattern.PatternEndDate = objRecurrence.RecurrenceEndDate;
                                                         }
@@ -306,7 +306,7 @@ namespace PSTWriter
                                                     {
                                                         if (objRecurrence.MonthlyRecurrence.EndBy)
                                                         {
-                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rdoOccurrences;
+                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rekEndDate;
                                                             if (objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
                                                                 objPattern.PatternEndDate = objRecurrence.RecurrenceEndDate;
                                                         }
@@ -345,7 +345,7 @@ namespace PSTWriter
                                                     {
                                                         if (objRecurrence.YearlyRecurrence.EndBy)
                                                         {
-                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rdoOccurrences;
+                                                            objPattern.PatternEndKind = rdoRecurrenceEndKind.rekEndDate;
                                                             if (objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/4500 12:00:00 AM") && objRecurrence.RecurrenceEndDate != DateTime.Parse("1/1/0001 12:00:00 AM"))
                                                                 objPattern.PatternEndDate = objRecurrence.RecurrenceEndDate;
                                                         }
