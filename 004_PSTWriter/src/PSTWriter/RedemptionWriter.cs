@@ -20,7 +20,7 @@ namespace PSTWriter
             RDOFolder objRdoFolder = null;
             AppointmentItem objAppointmentItem = null;
             Recurrence objRecurrence = null;
-            bool blnSaved = true;
+            bool blnSaved = false;
 
             try
             {
