@@ -67,12 +67,11 @@ namespace PSTWriter
                     try
                     {
                         //20150414:Added to handle the creation time issue for notes items
-                        TimeSpan ts = new TimeSpan(5, 30, 0);
                         if (
                         (objSourceNoteItem.CreationTime != DateTime.MinValue) &&
                         (objSourceNoteItem.CreationTime != DateTime.MaxValue)
                         )
-                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime.Subtract(ts);
+                            objTargetRDONoteItem.Fields["DAV:creationdate"] = objSourceNoteItem.CreationTime.ToUniversalTime();
                     }
                     catch { }
                     if (
@@ -740,7 +739,7 @@ namespace PSTWriter
                 strCurFolderName = null;
                 strTmpFolderName = null;
                 p_folderNameArr = null;
-                if (null != objWorkingRDOFolder)
+                if (null != objWorkingRDOFolder && objWorkingRDOFolder != objReturnRDOFolder && objWorkingRDOFolder != m_RDOFolderDest)
                 {
                     Marshal.ReleaseComObject(objWorkingRDOFolder);
                     objWorkingRDOFolder = null;
