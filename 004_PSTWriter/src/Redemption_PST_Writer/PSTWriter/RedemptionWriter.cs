@@ -71,6 +71,7 @@ namespace PSTWriter
                 catch (Exception exVCardImportFailed)
                 {
                     m_objLogFile.LogError("RedemptionWriter", strMethodName, " Exception :" + exVCardImportFailed);
+                    SetContactProperties(objSysContact, ref objRDOContact);
                 }
 
                 while (base.DiskFullContinue)
