@@ -229,6 +229,8 @@ namespace PSTWriter
                     if (nStart != -1)
                     {
                         nStart += strLookFor.Length;
+                        if (nStart < p_strHtmlBody.Length && p_strHtmlBody[nStart] == '"')
+                            nStart++;
                         nEnd = p_strHtmlBody.IndexOf("\"", (int)(nStart + 1));
                         if (nEnd == -1)
                             nEnd = p_strHtmlBody.IndexOf(";", (int)(nStart + 1));
@@ -497,6 +499,10 @@ namespace PSTWriter
                         else if (p_EmailItemObj.InternetCodepage != 0)
                         {
                             p_RDOMailObj.set_Fields("http://schemas.microsoft.com/mapi/proptag/0x10130102", p_EmailItemObj.ByteArrHtmlBody);
+                        }
+                        else if (!string.IsNullOrEmpty(p_EmailItemObj.HTMLBody))
+                        {
+                            p_RDOMailObj.HTMLBody = p_EmailItemObj.HTMLBody;
                         }
                     }
                     else if (!string.IsNullOrEmpty(p_EmailItemObj.HTMLBody))
