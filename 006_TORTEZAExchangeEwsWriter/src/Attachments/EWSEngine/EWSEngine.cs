@@ -347,8 +347,9 @@ namespace TORTEZA.ExchangeEwsWriter
                     {
                         try
                         {
-                            if (attachment.AsArray != null)
-                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                            if (attachment.AsArray == null)
+                                continue;
+                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
 
                             if((attachment.AttachmentContactPhoto))
                                 fileAttachment.IsContactPhoto = true;
@@ -406,6 +407,7 @@ namespace TORTEZA.ExchangeEwsWriter
         {
             Independentsoft.Exchange.FileAttachment fileAttachment = null;
             Independentsoft.Exchange.ItemAttachment itemAttachment = null;
+            AttachmentId initialId = ID;
             try
             {
                 if (p_attachment.IsEmbeded)
@@ -435,8 +437,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             if (attachment.ContentID != null)
                                                 fileAttachment.ContentId = attachment.ContentID;
                                             if (attachment.AttachmentContactPhoto)
@@ -473,8 +476,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             if (attachment.ContentID != null)
                                                 fileAttachment.ContentId = attachment.ContentID;
                                             if (attachment.AttachmentContactPhoto) 
@@ -510,8 +514,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             if (attachment.ContentID != null)
                                                 fileAttachment.ContentId = attachment.ContentID;
                                             if (attachment.AttachmentContactPhoto) 
@@ -547,8 +552,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             if (attachment.ContentID != null)
                                                 fileAttachment.ContentId = attachment.ContentID;
                                             if (attachment.AttachmentContactPhoto) 
@@ -583,8 +589,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             if (attachment.ContentID != null)
                                                 fileAttachment.ContentId = attachment.ContentID;
                                             if (attachment.AttachmentContactPhoto) fileAttachment.IsContactPhoto = true;
@@ -620,8 +627,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             fileAttachment.ContentId = attachment.ContentID;
                                                 m_services.CreateAttachment(fileAttachment, ID.ToString());
                                         }
@@ -654,8 +662,9 @@ namespace TORTEZA.ExchangeEwsWriter
                                         string dummy = attachment.FileName;
                                         if (attachment != null && (attachment.IsEmbeded == false))
                                         {
-                                            if (attachment.AsArray != null)
-                                                fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
+                                            if (attachment.AsArray == null)
+                                                continue;
+                                            fileAttachment = new Independentsoft.Exchange.FileAttachment(attachment.AsArray, attachment.FileName);
                                             fileAttachment.ContentId = attachment.ContentID;
                                                 m_services.CreateAttachment(fileAttachment, ID.ToString());
 
@@ -688,7 +697,7 @@ namespace TORTEZA.ExchangeEwsWriter
                 if (e.Message.Contains("The server cannot service this request right now. Try again later."))
                 {
                     Thread.Sleep(60000);
-                    if (m_RetryCount == 1)
+                    if (m_RetryCount == 1 && ID == initialId)
                     {
                         
                         try
