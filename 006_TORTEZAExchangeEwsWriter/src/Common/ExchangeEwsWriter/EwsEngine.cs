@@ -62,14 +62,14 @@ namespace TORTEZA.ExchangeEwsWriter
                             try
                             {
                                 IndexedPageView pageView = new IndexedPageView(offset, IndexBasePoint.Beginning, maxItems);
-                                for (int l_nRetryCount = 0; l_nRetryCount < 3; l_nRetryCount = 0)
+                                for (int l_nRetryCount = 0; l_nRetryCount < 3;)
                                 {
                                     try
                                     {
-                                        if (i == 0 || folderIdVariable != null)
+                                        if (i == 0 || folderIdVariable == null)
                                             response = m_services.FindFolder(StandardFolder.MessageRoot, pageView, FolderQueryTraversal.Deep);
                                         else
-                                            response = m_services.FindFolder(folderId, pageView, FolderQueryTraversal.Deep);
+                                            response = m_services.FindFolder(folderIdVariable, pageView, FolderQueryTraversal.Shallow);
                                         l_nRetryCount = 0;
                                         break;
                                     }                                    
@@ -210,7 +210,7 @@ namespace TORTEZA.ExchangeEwsWriter
                                             continue;
                                         }                                        
                                     }
-                                    else
+                                    else if (response == null || response.IndexedPagingOffset >= response.TotalItemsInView)
                                     {
                                         switch (p_objFolder.m_FolderType)
                                         {
@@ -231,6 +231,12 @@ namespace TORTEZA.ExchangeEwsWriter
                                                 break;
                                             case FolderType.TASK:
                                                 folder = new Folder(folderPathStr[i], FolderClass.TaskFolder);
+                                                break;
+                                            case FolderType.STICKYNOTE:
+                                                folder = new Folder(folderPathStr[i], FolderClass.NoteFolder);
+                                                break;
+                                            case FolderType.OTHER:
+                                                folder = new Folder(folderPathStr[i], FolderClass.MailFolder);
                                                 break;
                                         }
                                         for (int l_nRetryCount = 0; l_nRetryCount < 3;)
