@@ -87,6 +87,8 @@ namespace TORTEZA.ExchangeEwsWriter
                                 RaiseOnExportFailure(info);
                         }
                     }
+                    else
+                        return false;
                 }
             }
             catch (Exception ee)
@@ -296,6 +298,7 @@ namespace TORTEZA.ExchangeEwsWriter
                                 if (objExchEwsWriter.LogonExchangeMailbox(objExchUserCred) == false)
                                 {
                                     m_objLogFile.LogError(GetType().Name, "CreateInstance", "Logon failed");
+                                    objExchEwsWriter = null;
                                 }
                                 else
                                 {
