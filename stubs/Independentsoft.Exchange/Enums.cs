@@ -64,12 +64,14 @@ namespace Independentsoft.Exchange
         Male = 2
     }
 
-    /// <summary>Free/busy status; stored under its EWS name (LegacyFreeBusyStatus).</summary>
+    /// <summary>Free/busy status; stored under its EWS name (LegacyFreeBusyStatus; OutOfOffice as OOF).</summary>
     public enum BusyStatus
     {
         Free,
         Tentative,
-        Busy
+        Busy,
+        OutOfOffice,
+        WorkingElsewhere
     }
 
     public enum NoteColor

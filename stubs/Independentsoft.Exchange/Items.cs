@@ -219,7 +219,7 @@ namespace Independentsoft.Exchange
         public DateTime EndTime { set { SetValue(PropertyNames.End, value); } }
         public TimeZoneDefinition StartTimeZone { set { SetValue(PropertyNames.StartTimeZone, value == null ? null : value.Name); } }
         public TimeZoneDefinition EndTimeZone { set { SetValue(PropertyNames.EndTimeZone, value == null ? null : value.Name); } }
-        public BusyStatus BusyStatus { set { SetValue(PropertyNames.LegacyFreeBusyStatus, value.ToString()); } }
+        public BusyStatus BusyStatus { set { SetValue(PropertyNames.LegacyFreeBusyStatus, value == BusyStatus.OutOfOffice ? "OOF" : value.ToString()); } }
         public bool IsResponseRequested { set { SetValue(PropertyNames.IsResponseRequested, value); } }
         public bool ReminderOverrideDefault { set { SetValue(PropertyNames.ReminderOverrideDefault, value); } }
         public Recurrence Recurrence { set { m_objRecurrence = value; } }

@@ -142,6 +142,12 @@ namespace TORTEZA.ExchangeEwsWriter
                         case 0:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Free;
                             break;
+                        case 3:
+                            objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.OutOfOffice;
+                            break;
+                        case 4:
+                            objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.WorkingElsewhere;
+                            break;
                         default:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Tentative;
                             break;
