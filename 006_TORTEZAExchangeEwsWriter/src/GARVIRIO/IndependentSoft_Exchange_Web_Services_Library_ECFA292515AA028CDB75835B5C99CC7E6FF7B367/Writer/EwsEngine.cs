@@ -149,18 +149,20 @@ namespace TORTEZA.ExchangeEwsWriter
                             if (strBody.Contains("charset="))
                             {
                                 int index = strBody.IndexOf("charset=");
-                                string str = strBody.Substring(index, strBody.Length - index);
                                 index = index + 8;
-                                int count = str.IndexOf(">");
-                                count = count - 8;
+                                string str = strBody.Substring(index).TrimStart('"', '\'', ' ');
+                                int count = str.IndexOfAny(new char[] { '"', '\'', '>', '/', ';', ' ', '\t', '\r', '\n' });
+                                if (count < 0)
+                                    count = str.Length;
 
-                                string charSet = strBody.Substring(index, count);
+                                string charSet = str.Substring(0, count);
                                 if (charSet.Contains("\""))
                                 {
                                     charSet = charSet.Replace("\"", "");
 
                                 }
-                                strBody = System.Text.Encoding.GetEncoding(charSet).GetString(htmlByte);
+                                if (charSet != "")
+                                    strBody = System.Text.Encoding.GetEncoding(charSet).GetString(htmlByte);
 
                             }
                             #endregion
