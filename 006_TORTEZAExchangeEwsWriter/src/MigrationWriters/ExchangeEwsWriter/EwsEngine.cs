@@ -397,7 +397,7 @@ namespace TORTEZA.ExchangeEwsWriter
                 #region Write Journal Other Properties
                 if (p_sysJournalItem.Companies != null && p_sysJournalItem.Companies != "")
                 {
-                    string[] compaines = p_sysJournalItem.Companies.Split(new char[] { ':', ' ' });
+                    string[] compaines = p_sysJournalItem.Companies.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string s in compaines)
                         ewsJournal.Companies.Add(regEx.Replace(s, replacement));
                 }
@@ -443,6 +443,14 @@ namespace TORTEZA.ExchangeEwsWriter
                     ewsJournal.TypeDescription = p_sysJournalItem.TypeDescription;
                 if (p_sysJournalItem.Contacts != null && !p_sysJournalItem.Contacts.Contains(";"))
                     ewsJournal.Contacts.Add(p_sysJournalItem.Contacts);
+                else if (p_sysJournalItem.Contacts != null)
+                {
+                    foreach (string strContact in p_sysJournalItem.Contacts.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        if (strContact.Trim() != "")
+                            ewsJournal.Contacts.Add(strContact.Trim());
+                    }
+                }
                 if (p_sysJournalItem.Type != null && p_sysJournalItem.Type != "")
                 {
                     ewsJournal.Type = regEx.Replace(p_sysJournalItem.Type, replacement);
