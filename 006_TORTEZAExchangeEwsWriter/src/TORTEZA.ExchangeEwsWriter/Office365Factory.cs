@@ -79,6 +79,12 @@ namespace TORTEZA.ExchangeEwsWriter
                                         objCreateExchangeMailBox.CreateMailBoxForUser(objCreateExchUserAndMailbox.UserAdmin.UserName, objCreateExchUserAndMailbox.UserAdmin.Password,
                                                                                         MailboxUserADPathName, objCreateExchUserAndMailbox.UserObj.SamAccountName, mbEMailAddress, objCreateExchUserAndMailbox.UserObj.pathOfMailStore,
                                                                                             objCreateExchUserAndMailbox.UserObj.MSExchangeServerPath, out createMailboxStatus);
+                                        if (!createMailboxStatus)
+                                        {
+                                            ret = null;
+
+                                            m_objLogFile.LogError("ExchangeFactory", "CreateInstance", "Mailbox creation failed");
+                                        }
                                     }
                                 }
                             }
@@ -109,6 +115,7 @@ namespace TORTEZA.ExchangeEwsWriter
             {
                 m_objLogFile.LogError("ExchangeFactory", "CreateInstance", ex.Message);
                 m_objLogFile.LogError("ExchangeFactory", "CreateInstance", ex.StackTrace);
+                ret = null;
             }
 
             return ret;
