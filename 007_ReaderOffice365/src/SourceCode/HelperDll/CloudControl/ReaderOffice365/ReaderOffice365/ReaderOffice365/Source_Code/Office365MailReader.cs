@@ -476,6 +476,7 @@ namespace TORTEZA.Office365Reader
                     catch (Exception ee)
                     {
                         ExceptionLogger.logError("Class-> " + m_ClassName + " getsubfolders:while reading folder list ", ee);
+                        FoldermoreMailsAvailable = false;
                         ExceptionLogger.logError("Stack Trace :: " + ee.StackTrace);
                         if (IsConnectionDisconnectedExcpetion(ee))
                         {
@@ -665,7 +666,7 @@ namespace TORTEZA.Office365Reader
                                 List<String> downloadedIDs = null;
                                 SearchFilter.SearchFilterCollection Filter = null;
                                 bool bDatecondition = false;
-                                if (m_downloadParams != null && !m_isRestart)
+                                if (m_downloadParams != null)
                                 {
                                     if (!String.IsNullOrEmpty(m_downloadParams.FromFilterDate) && !String.IsNullOrEmpty(m_downloadParams.ToFilterDate))
                                     {
@@ -781,6 +782,7 @@ namespace TORTEZA.Office365Reader
                                     catch (Exception ee)
                                     {
                                         ExceptionLogger.logError("Class-> " + m_ClassName + " getsubfolders:While reading list of folder items ", ee);
+                                        moreMailsAvailable = false;
                                         ExceptionLogger.logError("Stack Trace :: " + ee.StackTrace);
                                         if (IsConnectionDisconnectedExcpetion(ee))
                                         {
@@ -2029,8 +2031,8 @@ namespace TORTEZA.Office365Reader
                     m_UserName = (string)objFormatter.Deserialize(objStream);
                     m_isImpersonation = (bool)objFormatter.Deserialize(objStream);
                     m_CurrentFolderPath = (string)objFormatter.Deserialize(objStream);
-                    m_objMailbox = (TORTEZA.SysMessagingItems.Mailbox)objFormatter.Deserialize(objStream);
-                    m_downloadParams = (DownloadParams)objFormatter.Deserialize(objStream);
+                    m_objMailbox = objFormatter.Deserialize(objStream) as TORTEZA.SysMessagingItems.Mailbox;
+                    m_downloadParams = objFormatter.Deserialize(objStream) as DownloadParams;
                     m_O365UserList = (List<string>)objFormatter.Deserialize(objStream);
                     m_Foldercount = (float)objFormatter.Deserialize(objStream);
                     m_FolderID = (string)objFormatter.Deserialize(objStream);
@@ -2083,17 +2085,29 @@ namespace TORTEZA.Office365Reader
                 objFormatter.Serialize(objStream, m_GUID);
                 if (!String.IsNullOrEmpty(m_AdminUser))
                     objFormatter.Serialize(objStream, m_AdminUser);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (!String.IsNullOrEmpty(m_AdminPass))
                     objFormatter.Serialize(objStream, m_AdminPass);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (!String.IsNullOrEmpty(m_UserName))
                     objFormatter.Serialize(objStream, m_UserName);
+                else
+                    objFormatter.Serialize(objStream, "");
                 objFormatter.Serialize(objStream, m_isImpersonation);
                 if (!String.IsNullOrEmpty(m_CurrentFolderPath))
                     objFormatter.Serialize(objStream, m_CurrentFolderPath);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (m_objMailbox != null)
                     objFormatter.Serialize(objStream, m_objMailbox);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (m_downloadParams != null)
                     objFormatter.Serialize(objStream, m_downloadParams);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (m_O365UserList != null)
                     objFormatter.Serialize(objStream, m_O365UserList);
                 else
@@ -2111,6 +2125,8 @@ namespace TORTEZA.Office365Reader
                 objFormatter.Serialize(objStream, m_FolderCompltedCNT);
                 if (!String.IsNullOrEmpty(m_DestinationTempPath))
                     objFormatter.Serialize(objStream, m_DestinationTempPath);
+                else
+                    objFormatter.Serialize(objStream, "");
                 if (m_SysMsgFolderID != null)
                     objFormatter.Serialize(objStream, m_SysMsgFolderID);
                 else
@@ -2120,13 +2136,19 @@ namespace TORTEZA.Office365Reader
                 }
                 if (m_UserList != null)
                     objFormatter.Serialize(objStream, m_UserList);
+                else
+                    objFormatter.Serialize(objStream, new Dictionary<string, MailBoxrEntry>());
                 if (m_ItemIdList_To_Resume != null)
                     objFormatter.Serialize(objStream, m_ItemIdList_To_Resume);
+                else
+                    objFormatter.Serialize(objStream, new Dictionary<string, List<string>>());
                 objFormatter.Serialize(objStream, m_Calendar);
                 objFormatter.Serialize(objStream, m_Contacts);
                 objFormatter.Serialize(objStream, m_Mails);
                 if (m_O365CompltedUsersList != null)
                     objFormatter.Serialize(objStream, m_O365CompltedUsersList);
+                else
+                    objFormatter.Serialize(objStream, new List<string>());
                 return true;
             }
             catch (Exception ex)
