@@ -382,6 +382,11 @@ namespace Office365Backup.View
 
             try
             {
+                if (m_ProgWindow.InvokeRequired)
+                {
+                    m_ProgWindow.Invoke(new O365Manager.MailboxFound(m_ObjManager_eveMailboxFound), new object[] { userID });
+                    return;
+                }
                 m_ProgWindow.m_StrExecutingUserID = userID; 
                 img = null;
                 img = Properties.Resources.loading;
@@ -1013,6 +1018,7 @@ namespace Office365Backup.View
             }
             catch (Exception ex)
             { 
+                e.Result = false;
                 MessageConst.m_ExceptionLogger.LogError("RestorationOption", "bgWorker_DoWork()::", ex);
                 MessageConst.m_ExceptionLogger.LogError("RestorationOption", "bgWorker_DoWork", "Stack Trace :: " + ex.StackTrace);
             }
@@ -1177,6 +1183,7 @@ namespace Office365Backup.View
                 bArray1 = ms.ToArray();
 
                 j = 0;
+                m_dtProgess.Rows.Clear();
 
                 if (MessageClass.AppImpersonation)
                 {
