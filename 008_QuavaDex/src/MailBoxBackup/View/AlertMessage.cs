@@ -268,6 +268,7 @@ namespace Office365Backup.View
             this.btnx_Cancle.Style = DevComponents.DotNetBar.eDotNetBarStyle.Office2010;
             this.btnx_Cancle.TabIndex = 6;
             this.btnx_Cancle.Text = "Cancle";
+            this.btnx_Cancle.Click += new System.EventHandler(this.btnX_Close_Click);
             // 
             // lblX_Message
             // 
