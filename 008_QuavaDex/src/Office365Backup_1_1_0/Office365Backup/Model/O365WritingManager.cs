@@ -1088,7 +1088,7 @@ namespace Office365Backup.Model
                 {
                     if (l_strRetMailFileName.Length > l_strDestPath.Length - 248)
                     {
-                        l_strRetMailFileName = l_strRetMailFileName.Substring(0,l_strDestPath.Length - 240);
+                        l_strRetMailFileName = l_strRetMailFileName.Substring(0, l_strRetMailFileName.Length - (l_strDestPath.Length - 248));
 
                         l_strDestPath = Path.Combine(CombinePath(p_strDestPath, p_ObjMail.m_strFolderPath)
                         , l_strRetMailFileName + ".eml");
@@ -1098,14 +1098,14 @@ namespace Office365Backup.Model
                         {
                             p_objFileInfo = new ExportFileInfo();
                             p_objFileInfo.OriginalFileName = l_strDestPath;
-                            l_strDestPath = p_strDestPath;
+                            l_strDestPath = Path.Combine(p_strDestPath, l_strRetMailFileName + ".eml");
                             p_objFileInfo.ChangedFileName = l_strDestPath;
                             if (null != eveFileNameChanged)
                                 eveFileNameChanged(p_objFileInfo);
                         }
                         else
                         {
-                            l_strDestPath = p_strDestPath;
+                            l_strDestPath = Path.Combine(p_strDestPath, l_strRetMailFileName + ".eml");
                         }
                     }
                 }
