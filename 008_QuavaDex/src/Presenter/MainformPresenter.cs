@@ -248,6 +248,7 @@ namespace Office365Backup.Presenter
 					catch (Exception ex)
 					{
 						MessageConst.m_ExceptionLogger.LogError(ClassName, " getsubfolders:while reading folder list ", ex);
+						moreFolders = false;
 						MessageConst.m_ExceptionLogger.LogError(ClassName, "getsubfolders", "Stack Trace :: " + ex.StackTrace);
 						if (this.IsConnectionDisconnectedExcpetion(ex))
 						{
