@@ -58,7 +58,7 @@ namespace Office365Backup.Presenter
                     m_ObjAdvSettings.comBOX_NamingConv.SelectedIndex = Convert.ToInt32(selectedFormat);
                 }
     
-                string IsTimeFilter = ConfigurationManager.AppSettings["NamingConventionIndex"];
+                string IsTimeFilter = ConfigurationManager.AppSettings["IsTimeFilter"];
                 if (IsTimeFilter == "True" && IsTimeFilter != "")
                 {
                     m_ObjAdvSettings.dtTimePick_From.Value = Convert.ToDateTime(ConfigurationManager.AppSettings["From"]);
