@@ -120,6 +120,7 @@ namespace Office365Backup.Presenter
 
                     //Command to Retrive All user Data
                 Command m_GetUserCommand = new Command("Get-MsolUser");
+                m_GetUserCommand.Parameters.Add(new CommandParameter("All", true));
 
                 using (Runspace m_UserRunspace = RunspaceFactory.CreateRunspace(sessionState))
                 {
@@ -500,6 +501,7 @@ namespace Office365Backup.Presenter
                     catch (Exception exp)
                     {
                         MessageConst.m_ExceptionLogger.LogError(ClassName, "getsubfolders()::while reading folder list  ", exp);
+                        moreFolders = false;
                         MessageConst.m_ExceptionLogger.LogError(ClassName, "getsubfolders", "Stack Trace :: " + exp.StackTrace);
 
                         if (IsConnectionDisconnectedExcpetion(exp))
