@@ -163,6 +163,7 @@ namespace Office365Backup.View
         {
             try
             {
+                if (m_ProgWindow.InvokeRequired) { m_ProgWindow.Invoke(new O365Manager.MailboxFound(m_ObjManager_eveMailboxFound), userID); return; }
                 m_ProgWindow.m_StrExecutingUserID = userID;
                 Image image = null;
                 image = Office365Backup.Properties.Resources.loading;
@@ -367,6 +368,7 @@ namespace Office365Backup.View
         {
             try
             {
+                if (InvokeRequired) { Invoke(new DoWorkEventHandler(m_bgWorkerReload_DoWork), sender, e); return; }
                 if (dgView_SearchResult.Rows.Count > 0)
                 {
                     foreach (DataGridViewRow dgRow in dgView_SearchResult.Rows)
@@ -762,6 +764,7 @@ namespace Office365Backup.View
                 ms = new MemoryStream();
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 byte[] img1 = ms.ToArray();
+                m_dtProgess.Rows.Clear();
                 int iCount = 0;
                 if (MessageClass.AppImpersonation == true)
                 {
@@ -1068,8 +1071,8 @@ namespace Office365Backup.View
                     {
                         m_bgWorkSearch.CancelAsync();
                     }
-                    while (m_bgWorkSearch.CancellationPending)
-                    { }
+                    while (m_bgWorkSearch.IsBusy)
+                    { Application.DoEvents(); }
                     m_bgWorkSearch.RunWorkerAsync();
                 }
                 else
