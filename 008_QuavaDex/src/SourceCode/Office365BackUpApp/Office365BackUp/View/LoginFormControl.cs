@@ -275,8 +275,11 @@ namespace Office365Backup.View
                 loginPendingOperation.eveLoginFailureEvent += new SysLoginPresenter.LoginFailure(f_ObjLoginPresenter_eveLoginFailureEvent);
                 loginPendingOperation.eveUserNotFoundEvent += new SysLoginPresenter.UserNotFound(f_ObjLoginPresenter_eveUserNotFoundEvent);
 
-                m_UserName = textBox_username.Text.Trim();
-                m_Password = textBox_Password.Text;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    m_UserName = textBox_username.Text.Trim();
+                    m_Password = textBox_Password.Text;
+                });
                
                 ResultObject objResult = new ResultObject();
                 objResult.isValidate = loginPendingOperation.validateuseraccount(this.m_UserName, this.m_Password, out m_exchService, out m_foldlderpath);
@@ -289,6 +292,7 @@ namespace Office365Backup.View
             {
                 MessageConst.m_ExceptionLogger.LogError("LoginFormControl", "bgWorker_Login_DoWork", ex.Message);
                 MessageConst.m_ExceptionLogger.LogError("LoginFormControl", "bgWorker_Login_DoWork", ex.StackTrace);
+                e.Result = new ResultObject();
             }
         }
 
