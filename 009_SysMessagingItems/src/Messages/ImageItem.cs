@@ -1790,6 +1790,7 @@ namespace TORTEZA.SysMessagingItems
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetImageItem", ex); }
             finally
             {
+                if (objPropImg != null) objPropImg.Dispose();
                 objPropImg = null;
                 ImageFilePath = null;
             }
@@ -1853,6 +1854,7 @@ namespace TORTEZA.SysMessagingItems
             finally
             {
                 ImageContents = null;
+                if (objPropImg != null) objPropImg.Dispose();
                 objPropImg = null;
             }
             return imgItem;
@@ -2450,10 +2452,7 @@ namespace TORTEZA.SysMessagingItems
             {
                 if (bytes != null && bytes.Length > 0)
                 {
-                    for (int i = 0; i < bytes.Length; i++)
-                    {
-                        strVal = strVal + i;
-                    }
+                    strVal = ((Double)BitConverter.ToUInt32(bytes, 0) / (Double)BitConverter.ToUInt32(bytes, 4)).ToString();
                 }
             }
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetFocalPlaneXResolution", ex); }
@@ -2474,10 +2473,7 @@ namespace TORTEZA.SysMessagingItems
             {
                 if (bytes != null && bytes.Length > 0)
                 {
-                    for (int i = 0; i < bytes.Length; i++)
-                    {
-                        strVal = strVal + i;
-                    }
+                    strVal = ((Double)BitConverter.ToUInt32(bytes, 0) / (Double)BitConverter.ToUInt32(bytes, 4)).ToString();
                 }
             }
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetFocalPlaneYResolution", ex); }
@@ -2749,8 +2745,8 @@ namespace TORTEZA.SysMessagingItems
             String strVal = null;
             try
             {
-                UInt32 val1 = BitConverter.ToUInt32(exposureBias, 0);
-                UInt32 val2 = BitConverter.ToUInt32(exposureBias, 4);
+                Int32 val1 = BitConverter.ToInt32(exposureBias, 0);
+                Int32 val2 = BitConverter.ToInt32(exposureBias, 4);
                 strVal = val1 + " / " + val2;
             }
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetApertureValue", ex); }
@@ -2765,8 +2761,8 @@ namespace TORTEZA.SysMessagingItems
             String strVal = null;
             try
             {
-                UInt32 val1 = BitConverter.ToUInt32(brightnessBytes, 0);
-                UInt32 val2 = BitConverter.ToUInt32(brightnessBytes, 4);
+                Int32 val1 = BitConverter.ToInt32(brightnessBytes, 0);
+                Int32 val2 = BitConverter.ToInt32(brightnessBytes, 4);
                 strVal = val1 + " / " + val2;
             }
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetApertureValue", ex); }
@@ -4352,10 +4348,10 @@ namespace TORTEZA.SysMessagingItems
                         objImageItem.GPSVersion = GetGPSVersion(undefinedByteArray);
                         break;
                     case "41728":
-                        objImageItem.FileSource = GetFileSource(Convert.ToString(objValue));
+                        objImageItem.FileSource = GetFileSource(undefinedByteArray[0].ToString());
                         break;
                     case "41729":
-                        objImageItem.SceneType = GetSceneType(Convert.ToString(objValue));
+                        objImageItem.SceneType = GetSceneType(undefinedByteArray[0].ToString());
                         break;
                     case "37510":
                         objImageItem.UserComment = Encoding.Default.GetString(undefinedByteArray);
@@ -4497,7 +4493,7 @@ namespace TORTEZA.SysMessagingItems
                 String hexVal = ConvertDecimalToHex(FlashStatus);
                 if (!string.IsNullOrEmpty(hexVal))
                 {
-                    hexVal = "00" + hexVal;
+                    hexVal = hexVal.PadLeft(4, '0');
                 }
                 switch (hexVal)
                 {
@@ -4513,7 +4509,7 @@ namespace TORTEZA.SysMessagingItems
                     case "0007":
                         strFlashStatus = "Strobe return light detected";
                         break;
-                    case " 0009":
+                    case "0009":
                         strFlashStatus = "Flash fired, compulsory flash mode";
                         break;
                     case "000D":
