@@ -1069,6 +1069,7 @@ namespace TORTEZA.SysMessagingItems {
                     this.HorizontalResolution = jpegProperities.HorizontalResolution;
                     this.VerticalResolution = jpegProperities.VerticalResolution;
                     this.Resolution = jpegProperities.Resolution;
+                    this.Title = jpegProperities.Title;
                     this.Subject = jpegProperities.Subject;
                     this.Rating = jpegProperities.Rating;
                     this.ISOSpeedRatings = jpegProperities.ISOSpeedRatings;
@@ -1162,7 +1163,7 @@ namespace TORTEZA.SysMessagingItems {
             } catch(Exception exc) {
                 throw exc;
             }
-            return false;
+            return true;
         }
         #endregion
     }
