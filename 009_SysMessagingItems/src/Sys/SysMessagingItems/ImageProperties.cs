@@ -81,7 +81,7 @@ namespace TORTEZA.SysMessagingItems
             {
                 throw ex;
             }
-            return false;
+            return true;
         }
     }
 }
