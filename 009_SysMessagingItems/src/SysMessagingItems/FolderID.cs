@@ -26,9 +26,10 @@ namespace TORTEZA.SysMessagingItems
 
         public FolderID(FolderID p_objFolderID)
         {
-            m_FolderType = (int)FolderType.INBOX;
+            m_FolderType = p_objFolderID.m_FolderType;
             m_objMailboxId = new MailboxID(p_objFolderID.m_objMailboxId);
             m_strFolderID = p_objFolderID.m_strFolderID;
+            m_strUniqueFolderID = p_objFolderID.m_strUniqueFolderID;
         }
 
         public FolderID(string p_strReaderID, string p_strMailboxID, string p_strFolderID)
@@ -241,6 +242,7 @@ namespace TORTEZA.SysMessagingItems
         public MessageId(MessageId p_objFolderID)
         {
             if (p_objFolderID == null) return;
+            m_FolderType = p_objFolderID.m_FolderType;
             m_objMailboxId = new MailboxID(p_objFolderID.m_objMailboxId);
             m_strFolderID = p_objFolderID.m_strFolderID;
             m_strFolderPath = p_objFolderID.m_strFolderPath;
