@@ -86,6 +86,15 @@ namespace TORTEZA.SysMessagingItems
 		}
 
 		/// <summary>
+		/// Returns a hash code consistent with Equals.
+		/// </summary>
+		/// <returns>Hash code.</returns>
+		public override int GetHashCode()
+		{
+			return m_strMailID == null ? 0 : m_strMailID.GetHashCode();
+		}
+
+		/// <summary>
 		/// Returns a string with unique identification for this Mail ID.
 		/// </summary>
 		public string GetUniqueID()

@@ -66,6 +66,15 @@ namespace TORTEZA.SysMessagingItems
 		}
 
 		/// <summary>
+		/// Returns a hash code consistent with Equals.
+		/// </summary>
+		/// <returns>Hash code.</returns>
+		public override int GetHashCode()
+		{
+			return m_strMailboxID == null ? 0 : m_strMailboxID.GetHashCode();
+		}
+
+		/// <summary>
 		/// Returns a string with unique identification for this Mail ID.
 		/// </summary>
 		public string GetUniqueID()
