@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using ExchangeOnlineStandIn;
 using Microsoft.Exchange.WebServices.Data;
 using Office365Backup;
 using Office365Backup.Model;
@@ -100,8 +101,8 @@ namespace QuavaDex.Tests
 
         /// <summary>
         /// Writes a PST as the backup writes one (PST writer of Writer.xml, folders "\\mailbox\Top of Information Store\…"):
-        /// Inbox (a mail of 2021 and one of 2019, plus p_iExtraMails more), Inbox\Projects, Calendar, Contacts (a contact and
-        /// a list), Tasks (1 + p_iExtraTasks), Journal, Notes.
+        /// Inbox (a mail of 2021 with an HTML body and one of 2019, plus p_iExtraMails more), Inbox\Projects, Calendar (out of
+        /// office), Contacts (a contact and a list), Tasks (1 + p_iExtraTasks), Journal, Notes.
         /// </summary>
         private string WritePst(string p_strName, string p_strMailbox, int p_iExtraMails = 0, int p_iExtraTasks = 0)
         {
@@ -112,13 +113,14 @@ namespace QuavaDex.Tests
                 Assert.True(l_objWriter.AddItem(folder, new CreateParams { objGenericMsgItem = item, TempStorageFolderPath = m_strRoot }));
 
             Folder l_objInbox = l_Folder("Inbox", FolderType.INBOX);
-            l_Write(l_objInbox, new Mail { Subject = "Budget 2021", Body = "Figures", SenderEmailAddress = User1, To = User2, ReceivedDateTime = new DateTime(2021, 3, 4, 9, 0, 0) });
+            l_Write(l_objInbox, new Mail { Subject = "Budget 2021", Body = "Figures", ByteArrHtmlBody = System.Text.Encoding.UTF8.GetBytes("<html><head><meta charset=\"utf-8\" /></head><body>Figures</body></html>"),
+                InternetCodepage = System.Text.Encoding.UTF8.CodePage, SenderEmailAddress = User1, To = User2, ReceivedDateTime = new DateTime(2021, 3, 4, 9, 0, 0) });
             l_Write(l_objInbox, new Mail { Subject = "Old news", Body = "2019", SenderEmailAddress = User1, ReceivedDateTime = new DateTime(2019, 1, 2, 9, 0, 0) });
             for (int i = 0; i < p_iExtraMails; i++)
                 l_Write(l_objInbox, new Mail { Subject = "Bulk " + i, ReceivedDateTime = new DateTime(2021, 6, 1).AddHours(i) });
             l_Write(l_Folder("Inbox\\Projects", FolderType.INBOX), new Mail { Subject = "Kick-off", ReceivedDateTime = new DateTime(2021, 5, 1) });
             l_Write(l_Folder("Calendar", FolderType.CALENDAR), new AppointmentItem { Subject = "Review", Location = "Room 4",
-                Start = new DateTime(2021, 3, 5, 10, 0, 0), End = new DateTime(2021, 3, 5, 11, 0, 0), Duration = 60, BusyStatus = 2 });
+                Start = new DateTime(2021, 3, 5, 10, 0, 0), End = new DateTime(2021, 3, 5, 11, 0, 0), Duration = 60, BusyStatus = (int)olBusyStatus.olOutOfOffice });
             Folder l_objContacts = l_Folder("Contacts", FolderType.CONTACTS);
             l_Write(l_objContacts, new ContactItem { FirstName = "Carl", LastName = "Jones", FullName = "Carl Jones", Subject = "Carl Jones", Email1Address = "carl@contoso.test" });
             l_Write(l_objContacts, new DistListItem { Subject = "Team", DLName = "Team", Members = new System.Collections.ArrayList { new DistListEntry { Name = "Carl Jones", EmailID = "carl@contoso.test" } } });
@@ -203,6 +205,9 @@ namespace QuavaDex.Tests
             Assert.Equal(new[] { 1, 1, 2, 1, 1 }, l_objRun.Of(User2));
             Assert.Equal(0, l_objRun.Completions[User2]);
             Assert.Null(l_objRun.FailureReport);
+            ServerFolder l_objRoot = new ExchangeServer(Path.Combine(m_strRoot, "server")).GetRoot(User2);
+            Assert.Equal("OOF", l_objRoot.FindChild("Calendar").GetItems().Single().Get(PropertyNames.LegacyFreeBusyStatus));
+            Assert.Contains("<body>Figures</body>", l_objRoot.FindChild("Inbox").GetItems().Single().Get(PropertyNames.Body));
         }
 
         [Fact]
