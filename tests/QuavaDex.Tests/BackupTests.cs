@@ -210,6 +210,20 @@ namespace QuavaDex.Tests
         }
 
         [Fact]
+        public void J8_EmlBackupIntoADeepFolderKeepsEveryMail()
+        {
+            SelectFolders("Inbox", "Inbox\\Projects");
+            OperationParam l_objParam = Param(OperationParam.WriterType.EML, (int)OperationParam.NamingConvention.Subject_DateTimeDDMMYYYY);
+            string l_strInbox = Path.Combine(User1, "Top of Information Store", "Inbox");
+            // The Inbox folder's path takes 246 characters, within the 248 of a folder; its mails' paths take more.
+            l_objParam.destinationPath = Path.Combine(m_strDest, new string('d', 244 - m_strDest.Length - l_strInbox.Length));
+
+            NewRun().Manager.InitializeBackup(l_objParam, new List<string>());
+
+            Assert.Equal(3, Directory.GetFiles(l_objParam.destinationPath, "*.eml", SearchOption.AllDirectories).Length);
+        }
+
+        [Fact]
         public void J9_MailboxesOfACsvListEndInOnePstEach()
         {
             MessageClass.AppImpersonation = true;
