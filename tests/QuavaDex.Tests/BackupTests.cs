@@ -258,7 +258,7 @@ namespace QuavaDex.Tests
         /// Runs a backup of user1's Inbox (100 mails more) and presses p_Press on another thread, as the progress window's
         /// buttons do, once the reader has sent its tenth mail (the reader waits a moment, as a user's click takes).
         /// </summary>
-        private Run BackupAndPress(Action<Run> p_Press)
+        private Run BackupAndPress(Action<Run> p_Press, DateTime? p_dtFrom = null, DateTime? p_dtTo = null)
         {
             Run l_objRun = NewRun();
             l_objRun.Manager.m_ReadManager = new O365ReadingManager();
@@ -270,7 +270,7 @@ namespace QuavaDex.Tests
                 new Thread(() => p_Press(l_objRun)).Start();
                 Thread.Sleep(1000);
             };
-            l_objRun.Manager.InitializeBackup(Param(OperationParam.WriterType.PST, 0), new List<string>());
+            l_objRun.Manager.InitializeBackup(Param(OperationParam.WriterType.PST, 0, p_dtFrom, p_dtTo), new List<string>());
             return l_objRun;
         }
 
@@ -307,6 +307,27 @@ namespace QuavaDex.Tests
             });
             Assert.Equal(0, l_objStopped.OperationCompleted);
             Assert.InRange(ReadPst(l_strPst, new List<Folder>()).Count, 10, 91);
+        }
+
+        [Fact]
+        public void J10_ResumeKeepsTheDateFilter()
+        {
+            AddItems(User1, "Inbox", "IPM.Note", 90);
+            SelectFolders("Inbox");
+            ManualResetEvent l_objPaused = new ManualResetEvent(false);
+            Run l_objRun = BackupAndPress(r =>
+            {
+                MessageClass.IsPause = MessageClass.IsStop = true;
+                r.Manager.PauseBackup();
+                l_objPaused.Set();
+            }, new DateTime(2024, 1, 1), new DateTime(2024, 1, 2));
+            Assert.True(l_objPaused.WaitOne(30000));
+            MessageClass.IsPause = MessageClass.IsStop = false;
+            Assert.True(l_objRun.Manager.PauseBackup());
+
+            // Mails received from 00:00:01 on the first day to the end of the second: IPM.Note 1 to IPM.Note 47.
+            List<string> l_lstSubjects = ReadPst(Path.Combine(m_strDest, User1 + ".pst"), new List<Folder>()).OfType<Mail>().Select(m => m.Subject).ToList();
+            Assert.Equal(Enumerable.Range(1, 47).Select(i => "IPM.Note " + i).OrderBy(s => s), l_lstSubjects.OrderBy(s => s));
         }
 
         [Fact]
