@@ -5,13 +5,13 @@ using System.Reflection;
 namespace Office365Backup.Runtime
 {
 	/// <summary>
-	/// The resolve handler that AssemblyResolver.Initialize subscribes to AppDomain.AssemblyResolve
-	/// (missing from the first commit): a reference that fails to bind is answered with the assembly
+	/// The resolve handler that AssemblyResolver.Initialize subscribes to AppDomain.AssemblyResolve:
+	/// a reference that fails to bind is answered with the assembly
 	/// of the same short name, already loaded or beside the program, and remembered in assemblyNames.
 	/// </summary>
 	internal partial class AssemblyResolver
 	{
-		private static Assembly efFsFe9tQu(object p_Sender, ResolveEventArgs p_Args)
+		private static Assembly ResolveAssembly(object p_Sender, ResolveEventArgs p_Args)
 		{
 			string l_ShortName = AssemblyResolver.GetShortName(p_Args.Name);
 			Assembly l_Assembly = (Assembly)AssemblyResolver.assemblyNames[l_ShortName];

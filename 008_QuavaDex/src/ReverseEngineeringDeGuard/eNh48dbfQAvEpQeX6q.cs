@@ -17,7 +17,7 @@ namespace Office365Backup.Runtime
 			{
 				AssemblyResolver.initialized = true;
 				AppDomain currentDomain = AppDomain.CurrentDomain;
-				currentDomain.AssemblyResolve += new ResolveEventHandler(AssemblyResolver.efFsFe9tQu);
+				currentDomain.AssemblyResolve += new ResolveEventHandler(AssemblyResolver.ResolveAssembly);
 			}
 		}
 
