@@ -231,16 +231,16 @@ namespace PSTWriter
                         nStart += strLookFor.Length;
                         if (nStart < p_strHtmlBody.Length && p_strHtmlBody[nStart] == '"')
                             nStart++;
-                        nEnd = p_strHtmlBody.IndexOf("\"", (int)(nStart + 1));
+                        nEnd = p_strHtmlBody.IndexOf("\"", nStart + 1);
                         if (nEnd == -1)
-                            nEnd = p_strHtmlBody.IndexOf(";", (int)(nStart + 1));
+                            nEnd = p_strHtmlBody.IndexOf(";", nStart + 1);
                         if (nEnd == -1)
-                            nEnd = p_strHtmlBody.IndexOf(" ", (int)(nStart + 1));
+                            nEnd = p_strHtmlBody.IndexOf(" ", nStart + 1);
                         if (nEnd != -1 && nEnd > nStart)
                             nLength = nEnd - nStart;
 
                         if (nLength > 0)
-                            strCharset = p_strHtmlBody.Substring((int)nStart, (int)nLength);
+                            strCharset = p_strHtmlBody.Substring(nStart, nLength);
                     }
                 }
             }
@@ -323,7 +323,7 @@ namespace PSTWriter
                                     if ((string.IsNullOrEmpty(attach.ContentID) == false))
                                     {
                                         // Changed for - FXPF-NXM25T - Images missing from HTML body didn't rectify yet with the Fix of -RLCSH8 but with old dlls its working fine
-                                        attachment.set_Fields((int)0x3712001E, attach.ContentID);
+                                        attachment.set_Fields(0x3712001E, attach.ContentID);
                                         if (p_EmailItemObj.HTMLBody == null || (p_EmailItemObj.HTMLBody != null && p_EmailItemObj.HTMLBody.IndexOf(attach.ContentID) != -1))
                                         {
                                             attachment.Hidden = true;
@@ -816,7 +816,7 @@ namespace PSTWriter
                 {
                     if (!string.IsNullOrEmpty(p_EmailItemObj.NextSendAcct))
                         p_RDOMailObj.set_Fields(
-                            (int)0x0E29001F,
+                            0x0E29001F,
                             p_EmailItemObj.NextSendAcct);
                 }
                 catch (Exception exception)
@@ -831,7 +831,7 @@ namespace PSTWriter
                 {
                     if (!string.IsNullOrEmpty(p_EmailItemObj.PrimarySentAcct))
                         p_RDOMailObj.set_Fields(
-                            (int)0x0E28001F,
+                            0x0E28001F,
                             p_EmailItemObj.PrimarySentAcct);
                 }
                 catch (Exception exception)
@@ -846,7 +846,7 @@ namespace PSTWriter
                 {
                     if (!string.IsNullOrEmpty(p_EmailItemObj.TransportMessageHeader))
                         p_RDOMailObj.set_Fields(
-                            (int)0x007D001F,
+                            0x007D001F,
                             p_EmailItemObj.TransportMessageHeader);
                 }
                 catch (Exception exception)
@@ -861,7 +861,7 @@ namespace PSTWriter
                 {
                     if (!string.IsNullOrEmpty(p_EmailItemObj.InternetMessageID))
                         p_RDOMailObj.set_Fields(
-                            (int)0x1035001F,
+                            0x1035001F,
                             p_EmailItemObj.InternetMessageID);
                 }
                 catch (Exception exception)
@@ -876,7 +876,7 @@ namespace PSTWriter
                 {
                     if (!string.IsNullOrEmpty(p_EmailItemObj.ListUnsubscribe))
                         p_RDOMailObj.set_Fields(
-                                (int)0x1045001F,
+                                0x1045001F,
                                 p_EmailItemObj.ListUnsubscribe);
                 }
                 catch (Exception exception)

@@ -22,7 +22,7 @@ namespace Office365Backup.Runtime
 			Type type = DelegateResolver.manifestModule.ResolveType(0x2000000 + typeToken);
 			FieldInfo[] f = type.GetFields();
 			MethodInfo method;
-			for (int i = 0; i < (int)f.Length; i++)
+			for (int i = 0; i < f.Length; i++)
 			{
 				FieldInfo fi = f[i];
 				method = (MethodInfo)DelegateResolver.manifestModule.ResolveMethod(fi.MetadataToken + 0x6000000);
