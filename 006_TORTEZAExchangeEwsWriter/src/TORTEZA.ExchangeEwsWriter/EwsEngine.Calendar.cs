@@ -136,13 +136,13 @@ namespace TORTEZA.ExchangeEwsWriter
 
                     switch (p_sysAppointmentItem.BusyStatus)
                     {
-                        case 2:
+                        case (int)TORTEZA.SysMessagingItems.olBusyStatus.olBusy:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Busy;
                             break;
-                        case 0:
+                        case (int)TORTEZA.SysMessagingItems.olBusyStatus.olFree:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.Free;
                             break;
-                        case 3:
+                        case (int)TORTEZA.SysMessagingItems.olBusyStatus.olOutOfOffice:
                             objEwsCalederItem.BusyStatus = Independentsoft.Exchange.BusyStatus.OutOfOffice;
                             break;
                         case 4:
