@@ -274,6 +274,20 @@ namespace QuavaDex.Tests
             return l_objRun;
         }
 
+        /// <summary>Runs BackupAndPress with the progress window's Pause and waits until the pause has taken hold.</summary>
+        private Run BackupAndPause(DateTime? p_dtFrom = null, DateTime? p_dtTo = null)
+        {
+            ManualResetEvent l_objPaused = new ManualResetEvent(false);
+            Run l_objRun = BackupAndPress(r =>
+            {
+                MessageClass.IsPause = MessageClass.IsStop = true;
+                r.Manager.PauseBackup();
+                l_objPaused.Set();
+            }, p_dtFrom, p_dtTo);
+            Assert.True(l_objPaused.WaitOne(30000));
+            return l_objRun;
+        }
+
         [Fact]
         public void J10_PauseResumesWithoutRepeatsAndStopEndsTheRun()
         {
@@ -281,14 +295,7 @@ namespace QuavaDex.Tests
             SelectFolders("Inbox");
             string l_strPst = Path.Combine(m_strDest, User1 + ".pst");
 
-            ManualResetEvent l_objPaused = new ManualResetEvent(false);
-            Run l_objRun = BackupAndPress(r =>
-            {
-                MessageClass.IsPause = MessageClass.IsStop = true;
-                r.Manager.PauseBackup();
-                l_objPaused.Set();
-            });
-            Assert.True(l_objPaused.WaitOne(30000));
+            Run l_objRun = BackupAndPause();
             Assert.Equal(0, l_objRun.OperationCompleted);
             Assert.InRange(Count(l_objRun, User1, 1), 0, 91);
             MessageClass.IsPause = MessageClass.IsStop = false;
@@ -314,14 +321,7 @@ namespace QuavaDex.Tests
         {
             AddItems(User1, "Inbox", "IPM.Note", 90);
             SelectFolders("Inbox");
-            ManualResetEvent l_objPaused = new ManualResetEvent(false);
-            Run l_objRun = BackupAndPress(r =>
-            {
-                MessageClass.IsPause = MessageClass.IsStop = true;
-                r.Manager.PauseBackup();
-                l_objPaused.Set();
-            }, new DateTime(2024, 1, 1), new DateTime(2024, 1, 2));
-            Assert.True(l_objPaused.WaitOne(30000));
+            Run l_objRun = BackupAndPause(new DateTime(2024, 1, 1), new DateTime(2024, 1, 2));
             MessageClass.IsPause = MessageClass.IsStop = false;
             Assert.True(l_objRun.Manager.PauseBackup());
 
