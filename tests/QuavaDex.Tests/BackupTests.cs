@@ -297,6 +297,7 @@ namespace QuavaDex.Tests
 
             Run l_objRun = BackupAndPause();
             Assert.Equal(0, l_objRun.OperationCompleted);
+            Assert.DoesNotContain("Passw0rd1", File.ReadAllText(l_objRun.Manager.m_ReadManager.m_StrSerializePath));
             Assert.InRange(Count(l_objRun, User1, 1), 0, 91);
             MessageClass.IsPause = MessageClass.IsStop = false;
             Assert.True(l_objRun.Manager.PauseBackup());

@@ -6,6 +6,8 @@ using System.Linq;
 using System.IO;
 using System.Net;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -2028,6 +2030,8 @@ namespace TORTEZA.Office365Reader
                     m_GUID = (Guid)objFormatter.Deserialize(objStream);
                     m_AdminUser = (string)objFormatter.Deserialize(objStream);
                     m_AdminPass = (string)objFormatter.Deserialize(objStream);
+                    if (!String.IsNullOrEmpty(m_AdminPass))
+                        m_AdminPass = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(m_AdminPass), null, DataProtectionScope.CurrentUser));
                     m_UserName = (string)objFormatter.Deserialize(objStream);
                     m_isImpersonation = (bool)objFormatter.Deserialize(objStream);
                     m_CurrentFolderPath = (string)objFormatter.Deserialize(objStream);
@@ -2088,7 +2092,7 @@ namespace TORTEZA.Office365Reader
                 else
                     objFormatter.Serialize(objStream, "");
                 if (!String.IsNullOrEmpty(m_AdminPass))
-                    objFormatter.Serialize(objStream, m_AdminPass);
+                    objFormatter.Serialize(objStream, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(m_AdminPass), null, DataProtectionScope.CurrentUser)));
                 else
                     objFormatter.Serialize(objStream, "");
                 if (!String.IsNullOrEmpty(m_UserName))
