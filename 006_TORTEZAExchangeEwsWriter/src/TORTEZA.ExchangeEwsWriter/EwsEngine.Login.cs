@@ -119,6 +119,7 @@ namespace TORTEZA.ExchangeEwsWriter
                         m_services.RequestServerVersion = RequestServerVersion.Exchange2007;
                         break;
                 }
+                m_services.FindFolder(StandardFolder.Inbox, FolderQueryTraversal.Shallow);
                 m_objLogFile.LogError("Login successfull", "LogOnToExchMailBox", "");
                 m_bExchLogon = true;
             } 
