@@ -465,6 +465,7 @@ namespace Office365Backup.View
         {
             try
             {
+                if (InvokeRequired) { Invoke(new DoWorkEventHandler(m_bgWorkSearch_DoWork), sender, e); return; }
                 string f_SearchUser = null;
                 m_bgWorkSearch.ReportProgress(0);
                 if (rows != null)
