@@ -1783,8 +1783,8 @@ namespace TORTEZA.SysMessagingItems
                 if (!String.IsNullOrEmpty(ImageFilePath))
                 {
                     objPropImg = new Bitmap(ImageFilePath);
-                    SetFileProperties(ImageFilePath);
                     imgItem = GetImageMetaData(objPropImg);
+                    imgItem.SetFileProperties(ImageFilePath);
                 }
             }
             catch (Exception ex) { m_objLogFile.LogError("ImageItem", "GetImageItem", ex); }
@@ -1893,12 +1893,12 @@ namespace TORTEZA.SysMessagingItems
             ImageItem objImageItem = new ImageItem();
             try
             {
-                if (Size <= 0)
+                if (objImageItem.Size <= 0)
                 {
-                    Size = GetFileSize(img);
-                    SizeOnDisk = Size;
+                    objImageItem.Size = GetFileSize(img);
+                    objImageItem.SizeOnDisk = objImageItem.Size;
                 }
-                Type = DocumentType.Image;
+                objImageItem.Type = DocumentType.Image;
                 foreach (PropertyItem property in img.PropertyItems)
                 {
                     try
@@ -3053,7 +3053,7 @@ namespace TORTEZA.SysMessagingItems
                         objImageItem.DateTime = Convert.ToString(objValue);
                         try
                         {
-                            Created = objImageItem.DateTime;
+                            objImageItem.Created = objImageItem.DateTime;
                         }
                         catch (Exception ex) { m_objLogFile.LogError("ImageItem", "SetAsciiPropertyValue", ex); }
                         break;
