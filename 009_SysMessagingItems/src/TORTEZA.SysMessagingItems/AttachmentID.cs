@@ -172,6 +172,7 @@ namespace TORTEZA.SysMessagingItems
                         (int)m_objItemType + "_" + m_strAttachmentID;
                     break;
                 case IPMClassType.APPOINTMENT:
+                case IPMClassType.MEETING:
                     strUniqueID = ((AppointmentID)m_objItemID).GetUniqueID() + "_" +
                         (int)m_objItemType + "_" + m_strAttachmentID;
                     break;
@@ -239,6 +240,10 @@ namespace TORTEZA.SysMessagingItems
                             objAMID.m_objItemID = AppointmentID.GetAppointmentIDObject(strMsgID);
                             objAMID.m_objItemType = IPMClassType.APPOINTMENT;
                             break;
+                        case (int)IPMClassType.MEETING:
+                            objAMID.m_objItemID = AppointmentID.GetAppointmentIDObject(strMsgID);
+                            objAMID.m_objItemType = IPMClassType.MEETING;
+                            break;
                         case (int)IPMClassType.JOURNAL:
                             objAMID.m_objItemID = JournalID.GetJournalIDObject(strMsgID);
                             objAMID.m_objItemType = IPMClassType.JOURNAL;
@@ -260,7 +265,7 @@ namespace TORTEZA.SysMessagingItems
                     }
 
                     //This has to come here as the above tokens strMsgID, strFolderID, strMsgFolder, objAMID.m_objItemType are
-                    //required for any of the above 7 message item types
+                    //required for any of the above 8 message item types
                     objAMID.m_strAttachmentID = strTokens[strTokens.Length - 1];
 
                 }
@@ -283,6 +288,7 @@ namespace TORTEZA.SysMessagingItems
                     strUniqueID = ((ContactID)m_objItemID).GetUniqueID() + "_" + m_strAttachmentID;
                     break;
                 case IPMClassType.APPOINTMENT:
+                case IPMClassType.MEETING:
                     strUniqueID = ((AppointmentID)m_objItemID).GetUniqueID() + "_" + m_strAttachmentID;
                     break;
                 case IPMClassType.JOURNAL:
