@@ -380,13 +380,14 @@ namespace PrinoVex.Recovery.Email
             {
                 AppointmentItem l_objAppointment = new AppointmentItem();
                 l_objAppointment.Appointment_ID = new AppointmentID(l_strReader, l_strMailbox, l_strFolder, p_objItem.EntryID, l_objType);
-                // a recurrence kept as Outlook's recurrence state, else as a pattern
-                l_objAppointment.RecurrenceState = p_objItem.get_Fields(RecurrenceStateTag) as string;
+                // a recurrence kept as Outlook's recurrence state (binary, as hex) and as a pattern
+                object l_objRecurrenceState = p_objItem.get_Fields(RecurrenceStateTag);
+                l_objAppointment.RecurrenceState = l_objRecurrenceState is byte[] ? BitConverter.ToString((byte[])l_objRecurrenceState).Replace("-", "") : l_objRecurrenceState as string;
                 l_objAppointment.RecurrenceString = p_objItem.get_Fields(RecurrenceStringTag) as string;
                 object l_objRecurrenceType = p_objItem.get_Fields(RecurrenceTypeTag);
                 if (l_objRecurrenceType != null)
                     l_objAppointment.RecurrenceType = Convert.ToInt32(l_objRecurrenceType);
-                if (((RDOAppointmentItem)p_objItem).IsRecurring && string.IsNullOrEmpty(l_objAppointment.RecurrenceState))
+                if (((RDOAppointmentItem)p_objItem).IsRecurring)
                     l_objAppointment.RecurrenceObject = ReadRecurrence(((RDOAppointmentItem)p_objItem).GetRecurrencePattern());
                 l_objModel = l_objAppointment;
             }
